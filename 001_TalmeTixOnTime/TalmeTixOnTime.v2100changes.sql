@@ -1,0 +1,1 @@
+-- Version 2.1 changed no tables or procedures.

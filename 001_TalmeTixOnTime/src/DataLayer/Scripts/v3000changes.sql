@@ -1,0 +1,1 @@
+-- Version 3.0 changed no tables or procedures.

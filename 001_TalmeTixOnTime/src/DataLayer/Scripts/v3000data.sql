@@ -1,0 +1,1 @@
+UPDATE [dbo].[ApplicationInfo] SET DatabaseVersion = 3000;
