@@ -286,13 +286,13 @@ namespace TalmeTix.OnTime.UserInterface
 
 		private void RefreshToolbarButtons()
 		{
-			this.addUserToolBarButton.Enabled = this.currentUser.Permissions.HasPermission(TalmeTix.OnTime.DataLayer.SecuredFeatureIds.ManageUsers_Add);
+			this.addUserToolBarButton.Enabled = this.currentUser.Permissions.HasPermission(TalmeTix.OnTime.DataLayer.SecuredFeatureIds.UserAdd);
 
 			// Edit and delete need exactly one selected row as well as the permission.
 			if (this.usersListView.SelectedItems.Count == 1)
 			{
-				this.editUserToolBarButton.Enabled = this.currentUser.Permissions.HasPermission(TalmeTix.OnTime.DataLayer.SecuredFeatureIds.ManageUsers_Edit);
-				this.deleteUserToolBarButton.Enabled = this.currentUser.Permissions.HasPermission(TalmeTix.OnTime.DataLayer.SecuredFeatureIds.ManageUsers_Delete);
+				this.editUserToolBarButton.Enabled = this.currentUser.Permissions.HasPermission(TalmeTix.OnTime.DataLayer.SecuredFeatureIds.UserEdit);
+				this.deleteUserToolBarButton.Enabled = this.currentUser.Permissions.HasPermission(TalmeTix.OnTime.DataLayer.SecuredFeatureIds.UserDelete);
 			}
 			else
 			{
@@ -304,7 +304,7 @@ namespace TalmeTix.OnTime.UserInterface
 		private void AddUser()
 		{
 			// Permission is checked again here even though the button is disabled without it.
-			if (this.currentUser.Permissions.HasPermission(TalmeTix.OnTime.DataLayer.SecuredFeatureIds.ManageUsers_Add))
+			if (this.currentUser.Permissions.HasPermission(TalmeTix.OnTime.DataLayer.SecuredFeatureIds.UserAdd))
 			{
 				Users users = new Users();
 				// Adding is allowed only while active users are below the licensed maximum; with a
@@ -332,7 +332,7 @@ namespace TalmeTix.OnTime.UserInterface
 		{
 			// Rechecked here because a double-click reaches this method whether or not the Edit
 			// button is enabled.
-			if (this.currentUser.Permissions.HasPermission(TalmeTix.OnTime.DataLayer.SecuredFeatureIds.ManageUsers_Edit))
+			if (this.currentUser.Permissions.HasPermission(TalmeTix.OnTime.DataLayer.SecuredFeatureIds.UserEdit))
 			{
 				if (this.usersListView.SelectedItems.Count == 1)
 				{
@@ -354,7 +354,7 @@ namespace TalmeTix.OnTime.UserInterface
 
 		private void DeleteSelectedUser()
 		{
-			if (this.currentUser.Permissions.HasPermission(TalmeTix.OnTime.DataLayer.SecuredFeatureIds.ManageUsers_Delete))
+			if (this.currentUser.Permissions.HasPermission(TalmeTix.OnTime.DataLayer.SecuredFeatureIds.UserDelete))
 			{
 				if (this.usersListView.SelectedItems.Count == 1)
 				{
