@@ -766,13 +766,13 @@ namespace TalmeTix.OnTime.UserInterface {
 
                 // Pre-select all condition values depending upon their condition type
                 switch (_selectedColumn.ColumnType) {
-                    case ColumnTypes.Boolean:
+                    case ColumnTypes.BooleanColumn:
                         // Boolean.Parse throws unless FilterValue1 is "True" or "False"
                         // (case-insensitive).
                         booleanTrueRadioButton.Checked = Boolean.Parse(_condition.FilterValue1);
                         booleanFalseRadioButton.Checked = !booleanTrueRadioButton.Checked;
                         break;
-                    case ColumnTypes.Date:
+                    case ColumnTypes.DateColumn:
                         FilterOperators filterOperators = new FilterOperators();
                         FilterOperator filterOperator = filterOperators.GetByFilterOperatorId(_condition.FilterOperatorId);
 
@@ -801,14 +801,14 @@ namespace TalmeTix.OnTime.UserInterface {
                                 break;
                         }
                         break;
-                    case ColumnTypes.Integer:
-                    case ColumnTypes.Numeric:
+                    case ColumnTypes.IntColumn:
+                    case ColumnTypes.DoubleColumn:
                         numericOperatorsComboBox.SelectedValue = _condition.FilterOperatorId;
                         numericValue1TextBox.Text = _condition.FilterValue1;
                         numericValue2TextBox.Text = _condition.FilterValue2;
                         break;
-                    case ColumnTypes.List:
-                    case ColumnTypes.ListWithId:
+                    case ColumnTypes.ListColumn:
+                    case ColumnTypes.UserColumn:
                         listOperatorsComboBox.SelectedValue = _condition.FilterOperatorId;
                         // FilterValue1 holds the comma-joined value ids written by
                         // saveButton_Click, for example "3,7,12". Each id must have a row in
@@ -821,7 +821,7 @@ namespace TalmeTix.OnTime.UserInterface {
                         // list.
                         BindListItems();
                         break;
-                    case ColumnTypes.Text:
+                    case ColumnTypes.StringColumn:
                         textOperatorsComboBox.SelectedValue = _condition.FilterOperatorId;
                         textValueTextBox.Text = _condition.FilterValue1;
                         break;
@@ -838,18 +838,18 @@ namespace TalmeTix.OnTime.UserInterface {
             conditionsTabControl.TabPages.Clear();
 
             switch (_selectedColumn.ColumnType) {
-                case ColumnTypes.Boolean:
+                case ColumnTypes.BooleanColumn:
                     conditionsTabControl.TabPages.Add(booleanTabPage);
                     break;
-                case ColumnTypes.Date:
+                case ColumnTypes.DateColumn:
                     conditionsTabControl.TabPages.Add(dateTabPage);
                     break;
-                case ColumnTypes.Integer:
-                case ColumnTypes.Numeric:
+                case ColumnTypes.IntColumn:
+                case ColumnTypes.DoubleColumn:
                     conditionsTabControl.TabPages.Add(numberTabPage);
                     break;
-                case ColumnTypes.List:
-                case ColumnTypes.ListWithId:
+                case ColumnTypes.ListColumn:
+                case ColumnTypes.UserColumn:
                     conditionsTabControl.TabPages.Add(listTabPage);
                     // The data sources are cleared before DisplayMember and ValueMember change.
                     // This keeps the new column names from being applied to the previous column's
@@ -865,7 +865,7 @@ namespace TalmeTix.OnTime.UserInterface {
                     _listItemsDs = _selectedColumn.GetListItems();
                     BindListItems();
                     break;
-                case ColumnTypes.Text:
+                case ColumnTypes.StringColumn:
                     conditionsTabControl.TabPages.Add(textTabPage);
                     break;
             }
@@ -882,10 +882,10 @@ namespace TalmeTix.OnTime.UserInterface {
             FilterOperators filterOperators = new FilterOperators();
 
             // The Integer operator set serves both Integer and Numeric columns.
-            DataSet ds = filterOperators.GetByColumnType(ColumnTypes.Integer);
+            DataSet ds = filterOperators.GetByColumnType(ColumnTypes.IntColumn);
             UIUtils.FillListFromDataSetResource(numericOperatorsComboBox, ds.Tables[0], "ResourceName", "FilterOperatorId", "");
 
-            ds = filterOperators.GetByColumnType(ColumnTypes.Date);
+            ds = filterOperators.GetByColumnType(ColumnTypes.DateColumn);
             // The "within" operators are chosen through their own radio buttons, so they are kept
             // out of the plain date operator list. Their ids are looked up by name when saving.
             ds.Tables[0].DefaultView.RowFilter = "operator not like 'within%'";
@@ -893,11 +893,11 @@ namespace TalmeTix.OnTime.UserInterface {
             UIUtils.FillListFromDataSetResource(dateIsWithinComboBox, WithinDateOperators.GetOperators(), "ResourceName", "OperatorId", "");
             UIUtils.FillListFromDataSetResource(dateIsWithinLastComboBox, WithinLastDateOperators.GetOperators(), "ResourceName", "OperatorId", "");
 
-            ds = filterOperators.GetByColumnType(ColumnTypes.Text);
+            ds = filterOperators.GetByColumnType(ColumnTypes.StringColumn);
             UIUtils.FillListFromDataSetResource(textOperatorsComboBox, ds.Tables[0], "ResourceName", "FilterOperatorId", "");
 
             // The List operator set serves both List and ListWithId columns.
-            ds = filterOperators.GetByColumnType(ColumnTypes.List);
+            ds = filterOperators.GetByColumnType(ColumnTypes.ListColumn);
             UIUtils.FillListFromDataSetResource(listOperatorsComboBox, ds.Tables[0], "ResourceName", "FilterOperatorId", "");
         }
 
@@ -973,17 +973,17 @@ namespace TalmeTix.OnTime.UserInterface {
 
             // Get column and condition type-specific values
             switch (_selectedColumn.ColumnType) {
-                case ColumnTypes.Boolean:
+                case ColumnTypes.BooleanColumn:
                     // This writes "True" or "False", which Boolean.Parse reads back in edit mode.
                     _condition.FilterValue1 = booleanTrueRadioButton.Checked.ToString();
                     break;
-                case ColumnTypes.Date:
+                case ColumnTypes.DateColumn:
                     FilterOperators filterOperators = new FilterOperators();
                     FilterOperator filterOperator;
 
                     if (dateIsWithinRadioButton.Checked) {
                         // Date "IsWithin" comparison
-                        filterOperator = filterOperators.GetByOperator("within", ColumnTypes.Date);
+                        filterOperator = filterOperators.GetByOperator("within", ColumnTypes.DateColumn);
                         _condition.FilterOperatorId = filterOperator.FilterOperatorId;
                         _condition.FilterValue1 = dateIsWithinComboBox.SelectedValue.ToString();
 
@@ -1000,7 +1000,7 @@ namespace TalmeTix.OnTime.UserInterface {
                             MessageBox.Show("Invalid number used in date condition.", "Error", MessageBoxButtons.OK);
                             return;
                         }
-                        filterOperator = filterOperators.GetByOperator("within last", ColumnTypes.Date);
+                        filterOperator = filterOperators.GetByOperator("within last", ColumnTypes.DateColumn);
                         _condition.FilterOperatorId = filterOperator.FilterOperatorId;
                         _condition.FilterValue1 = dateIsWithinLastTextBox.Text;
                         _condition.FilterValue2 = dateIsWithinLastComboBox.SelectedValue.ToString();
@@ -1012,8 +1012,8 @@ namespace TalmeTix.OnTime.UserInterface {
                         _condition.FilterValue2 = dateValue2DateTimePicker.Value.ToShortDateString();
                     }
                     break;
-                case ColumnTypes.Integer:
-                case ColumnTypes.Numeric:
+                case ColumnTypes.IntColumn:
+                case ColumnTypes.DoubleColumn:
                     // The second value is checked only when its box is enabled, which happens only
                     // for "between". Its text is still stored below either way.
                     try {
@@ -1032,8 +1032,8 @@ namespace TalmeTix.OnTime.UserInterface {
                     _condition.FilterValue1 = numericValue1TextBox.Text;
                     _condition.FilterValue2 = numericValue2TextBox.Text;
                     break;
-                case ColumnTypes.List:
-                case ColumnTypes.ListWithId:
+                case ColumnTypes.ListColumn:
+                case ColumnTypes.UserColumn:
                     // An empty selection is rejected, so FilterValue1 is never saved as an empty
                     // id list.
                     if (listSelectedItemsListBox.Items.Count <= 0) {
@@ -1051,7 +1051,7 @@ namespace TalmeTix.OnTime.UserInterface {
                         _condition.FilterValue1 += dr[_selectedColumn.ListValueColumn];
                     }
                     break;
-                case ColumnTypes.Text:
+                case ColumnTypes.StringColumn:
                     _condition.FilterOperatorId = (int) textOperatorsComboBox.SelectedValue;
                     _condition.FilterValue1 = textValueTextBox.Text;
                     break;

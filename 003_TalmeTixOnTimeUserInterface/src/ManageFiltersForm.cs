@@ -435,7 +435,7 @@ namespace TalmeTix.OnTime.UserInterface
 			DataTable filtersDataTable = theFiltersDataSet.Tables[0];
 			// Row filter expression on the integer value of the enum, for example "FilterType = "
 			// followed by the Defect value.
-			string selectString = "FilterType = " + ((int)FilterTypes.Defect).ToString();
+			string selectString = "FilterType = " + ((int)FilterTypes.DefectFilter).ToString();
 			DataRow[] filterDataRows = filtersDataTable.Select(selectString,defectFiltersSortString);
 			int x;
 
@@ -459,7 +459,7 @@ namespace TalmeTix.OnTime.UserInterface
 				defectFiltersListView.Items.Add(filterItem);
 			}
             
-			selectString = "FilterType = " + ((int)FilterTypes.Feature).ToString();
+			selectString = "FilterType = " + ((int)FilterTypes.FeatureFilter).ToString();
 			filterDataRows = filtersDataTable.Select(selectString,featureFiltersSortString);
 
 			for(x = 0;x < filterDataRows.Length;x++)
@@ -502,7 +502,7 @@ namespace TalmeTix.OnTime.UserInterface
                 // Creator or ManageFilters permission. No selection or several selected items
                 // leave the buttons disabled.
                 if (currentUser.UserId == SelectedFilterTag.CreatedById
-                    || currentUser.Permissions.HasPermission(SecuredFeatureIds.ManageFilters))
+                    || currentUser.Permissions.HasPermission(SecuredFeatureIds.AdminManagePublicFilters))
                 {
                     defectEditFilterButton.Enabled = true;
                     defectDeleteFilterButton.Enabled = true;
@@ -518,7 +518,7 @@ namespace TalmeTix.OnTime.UserInterface
                     (FilterTag)featureFiltersListView.SelectedItems[0].Tag;
 
                 if (currentUser.UserId == SelectedFilterTag.CreatedById
-                    || currentUser.Permissions.HasPermission(SecuredFeatureIds.ManageFilters))
+                    || currentUser.Permissions.HasPermission(SecuredFeatureIds.AdminManagePublicFilters))
                 {
                     featureFilterEditButton.Enabled = true;
                     featureFilterDeleteButton.Enabled = true;
