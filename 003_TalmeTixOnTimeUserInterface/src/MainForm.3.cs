@@ -13,10 +13,7 @@ using CrystalDecisions.Windows.Forms;
 
 using TalmeTix.Common.Data;
 using TalmeTix.Common.Utilities;
-using TalmeTix.OnTime.BusinessLayer;
 using TalmeTix.OnTime.DataLayer;
-using TalmeTix.OnTime.DistributionServices;
-using TalmeTix.OnTime.Reports;
 using TalmeTix.OnTime.Settings;
 using TalmeTix.WinControls;
 
@@ -195,7 +192,7 @@ namespace TalmeTix.OnTime.UserInterface
 
 		private void ManageUsers()
 		{
-			if (currentUser.Permissions.HasPermission(SecuredFeatureIds.ViewUserList))
+			if (currentUser.Permissions.HasPermission(SecuredFeatureIds.UsersManage))
 			{
 				ManageUsersForm muf = new ManageUsersForm();
 				muf.ShowDialog();
@@ -217,7 +214,7 @@ namespace TalmeTix.OnTime.UserInterface
 
 		private void ManageDatabase()
 		{
-			if (currentUser.Permissions.HasPermission(SecuredFeatureIds.DatabaseManagement))
+			if (currentUser.Permissions.HasPermission(SecuredFeatureIds.AdminManageDatabases))
 			{
 				ManageDatabaseForm mdf = new ManageDatabaseForm();
 				OnTimeDatabase ontdb = new OnTimeDatabase(settings.ConString);
@@ -272,11 +269,11 @@ namespace TalmeTix.OnTime.UserInterface
             
 			// fieldsBlank is always false here, so the Report permission is the one that decides
 			// whether a report can be previewed.
-			if ((!fieldsBlank) && (currentUser.Permissions.HasPermission(SecuredFeatureIds.Report)))
+			if ((!fieldsBlank) && (currentUser.Permissions.HasPermission(SecuredFeatureIds.ReportAccessGeneral)))
 			{
 				rf.ShowDialog();
 			}
-			else if(fieldsBlank && (currentUser.Permissions.HasPermission(SecuredFeatureIds.XmlExportReport)))
+			else if(fieldsBlank && (currentUser.Permissions.HasPermission(SecuredFeatureIds.ReportAccessAdmin)))
 			{
 				rf.ShowDialog();
 			}
@@ -357,7 +354,7 @@ namespace TalmeTix.OnTime.UserInterface
 
 		private void ConfigureNotifications()
 		{
-			if (currentUser.Permissions.HasPermission(SecuredFeatureIds.ConfigureNotificationServices))
+			if (currentUser.Permissions.HasPermission(SecuredFeatureIds.AdminManageNotifications))
 			{
 				NotificationServicesForm nsf = new NotificationServicesForm();
 				nsf.ShowDialog();
@@ -478,7 +475,7 @@ namespace TalmeTix.OnTime.UserInterface
 		private void AddProject()
 		{
 			//Add a project
-			if (currentUser.Permissions.HasPermission(SecuredFeatureIds.AddProject))
+			if (currentUser.Permissions.HasPermission(SecuredFeatureIds.ProjectAdd))
 			{
 				AddEditProjectForm aeProject = new AddEditProjectForm();
 
@@ -510,7 +507,7 @@ namespace TalmeTix.OnTime.UserInterface
 			if (projectsTreeView.SelectedNode != null && (int)projectsTreeView.SelectedNode.Tag != 0)
 			{
 				// Edit a project
-				if (currentUser.Permissions.HasPermission(SecuredFeatureIds.EditProject))
+				if (currentUser.Permissions.HasPermission(SecuredFeatureIds.ProjectEdit))
 				{
 					AddEditProjectForm aeProject = new AddEditProjectForm((int) projectsTreeView.SelectedNode.Tag);
 					// Any result other than Cancel counts as a change and refreshes the tree,
@@ -532,7 +529,7 @@ namespace TalmeTix.OnTime.UserInterface
 		{
 			if (projectsTreeView.SelectedNode != null && (int)projectsTreeView.SelectedNode.Tag != 0)
 			{
-				if (currentUser.Permissions.HasPermission(SecuredFeatureIds.DeleteProject))
+				if (currentUser.Permissions.HasPermission(SecuredFeatureIds.ProjectDelete))
 				{
 					TreeNode node = projectsTreeView.SelectedNode;
 					// Deletion is refused while the node has children, because sub-projects must
@@ -621,30 +618,30 @@ namespace TalmeTix.OnTime.UserInterface
 		{
 			manageSecurityRolesMenuItem.Enabled = currentUser.Permissions.IsAdmin();
 			manageSecurityRolesToolBarButton.Enabled = currentUser.Permissions.IsAdmin();
-			manageDatabaseMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.DatabaseManagement);
-			manageDatabaseToolBarButton.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.DatabaseManagement);
-			manageListTypesMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.ConfigureListTypes);
-			manageUsersMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.ViewUserList);
-			manageUsersToolBarButton.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.ViewUserList);
-			addProjectMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.AddProject);
-			newProjectToolBarButton.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.AddProject);
-			mainMenuProjectNewMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.AddProject);
-			projectReportToolBarButton.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.Report);
-			mainMenuProjectReportSummaryMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.Report);
-			emailNotificationsMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.ConfigureNotificationServices);
+			manageDatabaseMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.AdminManageDatabases);
+			manageDatabaseToolBarButton.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.AdminManageDatabases);
+			manageListTypesMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.AdminManageListTypes);
+			manageUsersMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.UsersManage);
+			manageUsersToolBarButton.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.UsersManage);
+			addProjectMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.ProjectAdd);
+			newProjectToolBarButton.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.ProjectAdd);
+			mainMenuProjectNewMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.ProjectAdd);
+			projectReportToolBarButton.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.ReportAccessGeneral);
+			mainMenuProjectReportSummaryMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.ReportAccessGeneral);
+			emailNotificationsMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.AdminManageNotifications);
 
 			// Edit and delete are enabled only for a real project node. Delete is also blocked
 			// when the node has sub-projects.
 			if (projectsTreeView.SelectedNode != null && (int)projectsTreeView.SelectedNode.Tag != 0)
 			{
-				editProjectToolBarButton.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.EditProject);
-				editProjectMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.EditProject);
-				mainMenuProjecEditMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.EditProject);
+				editProjectToolBarButton.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.ProjectEdit);
+				editProjectMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.ProjectEdit);
+				mainMenuProjecEditMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.ProjectEdit);
 				if(projectsTreeView.SelectedNode.Nodes.Count == 0)
 				{
-					deleteProjectToolBarButton.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.DeleteProject);
-					deleteProjectMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.DeleteProject);
-					mainMenuProjecDeleteMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.DeleteProject);
+					deleteProjectToolBarButton.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.ProjectDelete);
+					deleteProjectMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.ProjectDelete);
+					mainMenuProjecDeleteMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.ProjectDelete);
 				}
 				else
 				{

@@ -13,13 +13,8 @@ using CrystalDecisions.CrystalReports.Engine;
 using TalmeTix.Common.Data;
 using TalmeTix.Common.Utilities;
 using TalmeTix.OnTime.Settings;
-using TalmeTix.OnTime.Reporting.Strings ;
-using TalmeTix.OnTime.Updates;
 using TalmeTix.OnTime.DataLayer;
-using TalmeTix.OnTime.FormStates;
 using TalmeTix.WinControls;
-using TalmeTix.WinControls.Dialogs;
-using TalmeTix.WinControls.UserControls;
 
 namespace TalmeTix.OnTime.UserInterface
 {
@@ -133,16 +128,16 @@ namespace TalmeTix.OnTime.UserInterface
 				case "Email":
 					// The checked menu item picks which contact the toolbar button e-mails.
 					if ( defectsEmailAssignedToMenuItem.Checked )
-						EmailDefectContact ( DefectContacts.Assigned );
+						EmailDefectContact ( DefectContacts.AssignedTo );
 					else
-						EmailDefectContact ( DefectContacts.Reported );
+						EmailDefectContact ( DefectContacts.ReportedBy );
 					break;
 			}
 		}
 
 		private void AddDefect ()
 		{
-			if ( currentUser.Permissions.HasPermission ( SecuredFeatureIds.Create_Defect ))
+			if ( currentUser.Permissions.HasPermission ( SecuredFeatureIds.DefectAdd ))
 			{
 				AddEditDefectForm addEditDefectForm = new AddEditDefectForm ();
 
@@ -168,7 +163,7 @@ namespace TalmeTix.OnTime.UserInterface
 		{
 			if( defectsListView.SelectedItems.Count == 1 )
 			{
-				if ( currentUser.Permissions.HasPermission ( SecuredFeatureIds.Modify_Defect ))
+				if ( currentUser.Permissions.HasPermission ( SecuredFeatureIds.DefectEdit ))
 				{
 					int selectedId = (int) defectsListView.SelectedItems[0].Tag;
 
@@ -190,7 +185,7 @@ namespace TalmeTix.OnTime.UserInterface
 		{
 			if( defectsListView.SelectedItems.Count == 1 )
 			{
-				if ( currentUser.Permissions.HasPermission ( SecuredFeatureIds.Delete_Defect ))
+				if ( currentUser.Permissions.HasPermission ( SecuredFeatureIds.DefectDelete ))
 				{
 					ListViewItem item = defectsListView.SelectedItems[0];
 					string defectId = item.SubItems[0].Text;
@@ -232,7 +227,7 @@ namespace TalmeTix.OnTime.UserInterface
 		{
 			if( defectsListView.SelectedItems.Count == 1 )
 			{
-				if ( currentUser.Permissions.HasPermission ( SecuredFeatureIds.Modify_Defect ))
+				if ( currentUser.Permissions.HasPermission ( SecuredFeatureIds.DefectEdit ))
 				{
 					StatusTypes statusTypes = new StatusTypes();
 					Defects defects = new Defects();
@@ -362,40 +357,40 @@ namespace TalmeTix.OnTime.UserInterface
 		private void RefreshDefectToolbar ()
 		{
 			mainMenuDefectReportDetailsMenuItem.Enabled =
-				currentUser.Permissions.HasPermission ( SecuredFeatureIds.View_Reports );
+				currentUser.Permissions.HasPermission ( SecuredFeatureIds.ReportAccessGeneral );
 			mainMenuDefectReportListMenuItem.Enabled =
-				currentUser.Permissions.HasPermission ( SecuredFeatureIds.View_Reports );
+				currentUser.Permissions.HasPermission ( SecuredFeatureIds.ReportAccessGeneral );
 			printPreviewDefectsToolBarButton.Enabled =
-				currentUser.Permissions.HasPermission ( SecuredFeatureIds.View_Reports );
+				currentUser.Permissions.HasPermission ( SecuredFeatureIds.ReportAccessGeneral );
 
 			addDefectListViewMenuItem.Enabled =
-				    currentUser.Permissions.HasPermission ( SecuredFeatureIds.Create_Defect );
+				    currentUser.Permissions.HasPermission ( SecuredFeatureIds.DefectAdd );
 			addDefectMenuItem.Enabled =
-				    currentUser.Permissions.HasPermission ( SecuredFeatureIds.Create_Defect );
+				    currentUser.Permissions.HasPermission ( SecuredFeatureIds.DefectAdd );
 			addDefectToolBarButton.Enabled =
-				currentUser.Permissions.HasPermission ( SecuredFeatureIds.Create_Defect );
+				currentUser.Permissions.HasPermission ( SecuredFeatureIds.DefectAdd );
 			mainMenuDefectNewMenuItem.Enabled =
-				currentUser.Permissions.HasPermission ( SecuredFeatureIds.Create_Defect );
+				currentUser.Permissions.HasPermission ( SecuredFeatureIds.DefectAdd );
 
 			// Edit, delete, close and e-mail need exactly one selected defect. With zero or
 			// several selected they are disabled whatever the permissions.
 			if ( defectsListView.SelectedItems.Count == 1 )
 			{
 				editDefectToolBarButton.Enabled =
-					currentUser.Permissions.HasPermission ( SecuredFeatureIds.Modify_Defect );
+					currentUser.Permissions.HasPermission ( SecuredFeatureIds.DefectEdit );
 				deleteDefectToolBarButton.Enabled =
-					currentUser.Permissions.HasPermission ( SecuredFeatureIds.Delete_Defect );
+					currentUser.Permissions.HasPermission ( SecuredFeatureIds.DefectDelete );
 				closeDefectToolBarButton.Enabled =
-					currentUser.Permissions.HasPermission ( SecuredFeatureIds.Modify_Defect );
+					currentUser.Permissions.HasPermission ( SecuredFeatureIds.DefectEdit );
 				emailDefectsToolBarButton.Enabled = true;
 				editDefectListViewMenuItem.Enabled =
-					currentUser.Permissions.HasPermission ( SecuredFeatureIds.Modify_Defect );
+					currentUser.Permissions.HasPermission ( SecuredFeatureIds.DefectEdit );
 				deleteDefectListViewMenuItem.Enabled =
-					currentUser.Permissions.HasPermission ( SecuredFeatureIds.Delete_Defect );
+					currentUser.Permissions.HasPermission ( SecuredFeatureIds.DefectDelete );
 				mainMenuDefectEditMenuItem.Enabled =
-					currentUser.Permissions.HasPermission ( SecuredFeatureIds.Modify_Defect );
+					currentUser.Permissions.HasPermission ( SecuredFeatureIds.DefectEdit );
 				mainMenuDefectDeleteMenuItem.Enabled =
-					currentUser.Permissions.HasPermission ( SecuredFeatureIds.Delete_Defect );
+					currentUser.Permissions.HasPermission ( SecuredFeatureIds.DefectDelete );
 			}
 			else
 			{
@@ -424,7 +419,7 @@ namespace TalmeTix.OnTime.UserInterface
 		private void EditDefectFilters ()
 		{
 			ManageFiltersForm manageFiltersForm = new ManageFiltersForm();
-			manageFiltersForm.SelectedFilterType = FilterTypes.Defect;
+			manageFiltersForm.SelectedFilterType = FilterTypes.DefectFilter;
 			manageFiltersForm.ShowDialog();
 
 			// Update the filters menu on the toolbar
@@ -574,7 +569,7 @@ namespace TalmeTix.OnTime.UserInterface
 		{
 			if ( defectsListView.SelectedItems.Count == 1 )
 			{
-				if ( currentUser.Permissions.HasPermission ( SecuredFeatureIds.Modify_Defect ))
+				if ( currentUser.Permissions.HasPermission ( SecuredFeatureIds.DefectEdit ))
 				{
 					// get the defect and create the add/edit form
 					Defects defects = new Defects();
@@ -600,7 +595,7 @@ namespace TalmeTix.OnTime.UserInterface
 		{
 			if ( defectAttachmentsListView.SelectedItems.Count == 1 )
 			{
-				if ( currentUser.Permissions.HasPermission ( SecuredFeatureIds.Modify_Defect ))
+				if ( currentUser.Permissions.HasPermission ( SecuredFeatureIds.DefectEdit ))
 				{
 					// get the attachment and create the add/edit form
 					Attachments attachments = new Attachments();
@@ -618,7 +613,7 @@ namespace TalmeTix.OnTime.UserInterface
 		{
 			if ( defectAttachmentsListView.SelectedItems.Count == 1 )
 			{
-				if ( currentUser.Permissions.HasPermission ( SecuredFeatureIds.Modify_Defect ))
+				if ( currentUser.Permissions.HasPermission ( SecuredFeatureIds.DefectEdit ))
 				{
 					string attachmentName = defectAttachmentsListView.SelectedItems[0].SubItems[0].Text;
 					if ( MessageBox.Show ( "Are you sure you want to delete " + attachmentName + "?",
@@ -704,7 +699,7 @@ namespace TalmeTix.OnTime.UserInterface
 		{
 			// Without Modify_Defect, attachments can still be opened and saved, but not added or
 			// removed.
-			if ( currentUser.Permissions.HasPermission ( SecuredFeatureIds.Modify_Defect ))
+			if ( currentUser.Permissions.HasPermission ( SecuredFeatureIds.DefectEdit ))
 			{
 				addDefectAttachmentButton.Enabled = true;
 
@@ -755,7 +750,7 @@ namespace TalmeTix.OnTime.UserInterface
 			defectFiltersContextMenu.MenuItems.Clear();
 
 			Filters filters = new Filters();
-			DataSet filterDS = filters.GetByUserAndFilterType( currentUser.UserId, FilterTypes.Defect);
+			DataSet filterDS = filters.GetByUserAndFilterType( currentUser.UserId, FilterTypes.DefectFilter);
 
 			// Add private filters first
 			foreach ( DataRow dr in filterDS.Tables[0].Select("Private = 1") )
@@ -862,7 +857,7 @@ namespace TalmeTix.OnTime.UserInterface
 
 				switch ( contact )
 				{
-					case DefectContacts.Assigned:
+					case DefectContacts.AssignedTo:
 						// An id of 0 means no contact is set, so there is no one to look up.
 						if ( defect.AssignedToId == 0 )
 						{
@@ -872,7 +867,7 @@ namespace TalmeTix.OnTime.UserInterface
 
 						user = users.GetByUserId ( defect.AssignedToId );
 						break;
-					case DefectContacts.Reported:
+					case DefectContacts.ReportedBy:
 						if ( defect.ReportedById == 0 )
 						{
 							MessageBox.Show ( "Reported By has not been set for this defect.",

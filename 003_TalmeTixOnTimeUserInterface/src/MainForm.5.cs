@@ -15,7 +15,6 @@ namespace TalmeTix.OnTime.UserInterface {
     using CrystalDecisions.CrystalReports.Engine;
     using CrystalDecisions.ReportSource;
     using CrystalDecisions.Shared;
-    using TalmeTix.OnTime.UserInterface.Reporting;
     #region MainForm
     public partial class MainForm : System.Windows.Forms.Form {
 
@@ -44,7 +43,7 @@ namespace TalmeTix.OnTime.UserInterface {
             stampDefectNotesButton.Enabled = false;
             saveDefectNotesButton.Enabled = false;
 
-            if (currentUser.Permissions.HasPermission(SecuredFeatureIds.AccessDefectDetailsTabs) && defectsListView.SelectedItems.Count == 1) {
+            if (currentUser.Permissions.HasPermission(SecuredFeatureIds.DefectEdit) && defectsListView.SelectedItems.Count == 1) {
                 editDefectDescButton.Enabled = true;
                 stampDefectDescButton.Enabled = true;
 
@@ -85,7 +84,7 @@ namespace TalmeTix.OnTime.UserInterface {
         /// </summary>
         private bool PutIntoEditDefectMode() {
             if (defectsListView.SelectedItems.Count == 1) {
-                if (currentUser.Permissions.HasPermission(SecuredFeatureIds.AccessDefectDetailsTabs)) {
+                if (currentUser.Permissions.HasPermission(SecuredFeatureIds.DefectEdit)) {
                     // The state changes only on entry, so a repeated call does not refresh the
                     // buttons again.
                     if (!editDefectMode) {
@@ -452,7 +451,7 @@ namespace TalmeTix.OnTime.UserInterface {
             }
         }
         private void AddFeature() {
-            if (currentUser.Permissions.HasPermission(SecuredFeatureIds.CreateAddFeature)) {
+            if (currentUser.Permissions.HasPermission(SecuredFeatureIds.FeatureAdd)) {
                 AddEditFeatureForm addFeatureForm = new AddEditFeatureForm();
                 // A default project is set only when the selected tree node's Tag is nonzero.
                 if (projectsTreeView.SelectedNode != null && (int)projectsTreeView.SelectedNode.Tag != 0) {
@@ -468,7 +467,7 @@ namespace TalmeTix.OnTime.UserInterface {
         }
         private void EditSelectedFeature() {
             if (featuresListView.SelectedItems.Count == 1) {
-                if (currentUser.Permissions.HasPermission(SecuredFeatureIds.UpdateFeatures)) {
+                if (currentUser.Permissions.HasPermission(SecuredFeatureIds.FeatureEdit)) {
                     int selectedFeatureId = (int)featuresListView.SelectedItems[0].Tag;
                     AddEditFeatureForm editFeatureForm = new AddEditFeatureForm(selectedFeatureId);
                     if (editFeatureForm.ShowDialog() == DialogResult.OK) {
@@ -481,7 +480,7 @@ namespace TalmeTix.OnTime.UserInterface {
         }
         private void DeleteSelectedFeature() {
             if (featuresListView.SelectedItems.Count == 1) {
-                if (currentUser.Permissions.HasPermission(SecuredFeatureIds.DeleteFeatures)) {
+                if (currentUser.Permissions.HasPermission(SecuredFeatureIds.FeatureDelete)) {
                     string idText = featuresListView.SelectedItems[0].SubItems[0].Text;
                     if (MessageBox.Show("Are you sure you want to delete feature #" + idText + "?", "Confirm Deletion", MessageBoxButtons.YesNo) == DialogResult.Yes) {
                         int itemIndex = featuresListView.SelectedIndices[0];
@@ -508,7 +507,7 @@ namespace TalmeTix.OnTime.UserInterface {
         }
         private void CloseSelectedFeature() {
             if (featuresListView.SelectedItems.Count == 1) {
-                if (currentUser.Permissions.HasPermission(SecuredFeatureIds.UpdateFeatures)) {
+                if (currentUser.Permissions.HasPermission(SecuredFeatureIds.FeatureEdit)) {
                     StatusTypes prj = new StatusTypes();
                     Features features = new Features();
                     Feature feature = features.GetByFeatureId((int)featuresListView.SelectedItems[0].Tag);
@@ -622,23 +621,23 @@ namespace TalmeTix.OnTime.UserInterface {
         }
         private void RefreshFeatureToolbar() {
 
-            mainMenuFeatureReportDetailsMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.AccessStandardReports);
-            mainMenuFeatureReportListMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.AccessStandardReports);
-            printPreviewFeaturesToolBarButton.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.AccessStandardReports);
-            newFeatureListViewMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.CreateAddFeature);
-            addFeatureMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.CreateAddFeature);
-            addFeatureToolBarButton.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.CreateAddFeature);
-            mainMenuFeatureNewMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.CreateAddFeature);
+            mainMenuFeatureReportDetailsMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.ReportAccessGeneral);
+            mainMenuFeatureReportListMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.ReportAccessGeneral);
+            printPreviewFeaturesToolBarButton.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.ReportAccessGeneral);
+            newFeatureListViewMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.FeatureAdd);
+            addFeatureMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.FeatureAdd);
+            addFeatureToolBarButton.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.FeatureAdd);
+            mainMenuFeatureNewMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.FeatureAdd);
 
             if (featuresListView.SelectedItems.Count == 1) {
-                editFeatureToolBarButton.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.UpdateFeatures);
-                deleteFeatureToolBarButton.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.DeleteFeatures);
-                closeFeatureToolBarButton.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.UpdateFeatures);
+                editFeatureToolBarButton.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.FeatureEdit);
+                deleteFeatureToolBarButton.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.FeatureDelete);
+                closeFeatureToolBarButton.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.FeatureEdit);
                 emailFeaturesToolBarButton.Enabled = true;
-                editFeatureListViewMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.UpdateFeatures);
-                deleteFeatureListViewMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.DeleteFeatures);
-                mainMenuFeatureEditMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.UpdateFeatures);
-                mainMenuFeatureDeleteMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.DeleteFeatures);
+                editFeatureListViewMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.FeatureEdit);
+                deleteFeatureListViewMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.FeatureDelete);
+                mainMenuFeatureEditMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.FeatureEdit);
+                mainMenuFeatureDeleteMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.FeatureDelete);
             }
             else {
                 editFeatureToolBarButton.Enabled = false;
@@ -665,7 +664,7 @@ namespace TalmeTix.OnTime.UserInterface {
         }
         private void EditFeatureFilters() {
             ManageFiltersForm frm = new ManageFiltersForm();
-            frm.SelectedFilterType = FilterTypes.Features;
+            frm.SelectedFilterType = FilterTypes.FeatureFilter;
             frm.ShowDialog();
             // The filter menu and list are refreshed whatever the dialog returns, since filters
             // may have changed.
@@ -784,7 +783,7 @@ namespace TalmeTix.OnTime.UserInterface {
         }
         private void AddFeatureAttachment() {
             if (featuresListView.SelectedItems.Count == 1) {
-                if (currentUser.Permissions.HasPermission(SecuredFeatureIds.UpdateFeatures)) {
+                if (currentUser.Permissions.HasPermission(SecuredFeatureIds.FeatureEdit)) {
                     Features features = new Features();
                     Feature feature = features.GetByFeatureId((int)featuresListView.SelectedItems[0].Tag);
                     if (feature != null) {

@@ -10,8 +10,6 @@ using TalmeTix.Common.Utilities;
 using TalmeTix.Common.Data;
 using TalmeTix.WinControls;
 using TalmeTix.OnTime.DataLayer;
-using TalmeTix.OnTime.Reports;
-using TalmeTix.OnTime.Reports.ReportData;
 using TalmeTix.OnTime.Settings;
 
 
@@ -23,7 +21,7 @@ namespace TalmeTix.OnTime.UserInterface
 		{
 			// Editing is silently ignored without the update permission, unlike Remove, which
 			// reports the denial.
-			if (featureAttachmentsListView.SelectedItems.Count == 1 && currentUser.Permissions.HasPermission(SecuredFeatureIds.FeatureUpdate)) 
+			if (featureAttachmentsListView.SelectedItems.Count == 1 && currentUser.Permissions.HasPermission(SecuredFeatureIds.FeatureEdit)) 
 			{
 				Attachment currentAttachment;
 				Attachments attachments = new Attachments();
@@ -43,7 +41,7 @@ namespace TalmeTix.OnTime.UserInterface
 		{
 			if (featureAttachmentsListView.SelectedItems.Count == 1) 
 			{
-				if (currentUser.Permissions.HasPermission(SecuredFeatureIds.FeatureUpdate)) 
+				if (currentUser.Permissions.HasPermission(SecuredFeatureIds.FeatureEdit)) 
 				{
 					string filename = featureAttachmentsListView.SelectedItems[0].SubItems[0].Text;
 					// The Tag of a list item holds the attachment id, and it is what gets deleted;
@@ -156,7 +154,7 @@ namespace TalmeTix.OnTime.UserInterface
 				// Add is available if we have only one feature selected
 				this.addFeatureAttachmentButton.Enabled = true;
 
-				if  (currentUser.Permissions.HasPermission(SecuredFeatureIds.FeatureUpdate))
+				if  (currentUser.Permissions.HasPermission(SecuredFeatureIds.FeatureEdit))
 				{
 					// Remove, Edit are available if we have one file selected
 					if (featureAttachmentsListView.SelectedItems.Count == 1) 
@@ -214,12 +212,12 @@ namespace TalmeTix.OnTime.UserInterface
 
 			// Pull-out all private filter IDs
 			Filters filters = new Filters();
-			DataSet dataSet = filters.GetByUserAndFilterType(currentUser.UserId, FilterTypes.Feature);
+			DataSet dataSet = filters.GetByUserAndFilterType(currentUser.UserId, FilterTypes.FeatureFilter);
 
 			// Create menu items
 			foreach (DataRow row in dataSet.Tables[0].Select("Private = 1"))
 			{
-				MenuItem newMenuItem = new DralelorMenuItem(row["Name"].ToString(), new EventHandler(featureFiltersContextMenu_Click));
+				DralelorMenuItem newMenuItem = new DralelorMenuItem(row["Name"].ToString(), new EventHandler(featureFiltersContextMenu_Click));
 				newMenuItem.Tag = row["FilterId"];
 
 				// Check if this is the currrent filter
@@ -238,7 +236,7 @@ namespace TalmeTix.OnTime.UserInterface
 			// Pull-out all public filter IDs
 			foreach (DataRow row in dataSet.Tables[0].Select("Private = 0"))
 			{
-				MenuItem newMenuItem = new DralelorMenuItem(row["Name"].ToString(), new EventHandler(featureFiltersContextMenu_Click));
+				DralelorMenuItem newMenuItem = new DralelorMenuItem(row["Name"].ToString(), new EventHandler(featureFiltersContextMenu_Click));
 				newMenuItem.Tag = row["FilterId"];
 
 				// Check if this is the currrent filter
@@ -335,7 +333,7 @@ namespace TalmeTix.OnTime.UserInterface
 
 				switch (contact)
 				{
-					case FeatureContacts.Assigned:
+					case FeatureContacts.AssignedTo:
 
 						// An id of 0 means no user is assigned, so no lookup is done.
 						if (feature.AssignedToId == 0)
@@ -384,7 +382,7 @@ namespace TalmeTix.OnTime.UserInterface
 			if (featuresListView.SelectedItems.Count == 1)
 			{
 				// Make sure the user has proper permissions
-				if  (currentUser.Permissions.HasPermission(SecuredFeatureIds.FeatureUpdate))
+				if  (currentUser.Permissions.HasPermission(SecuredFeatureIds.FeatureEdit))
 				{
 					// Calling this while already editing does nothing and still returns true, so
 					// the stamp buttons can call it before every paste.
@@ -536,7 +534,7 @@ namespace TalmeTix.OnTime.UserInterface
 			saveFeatureNotesButton.Enabled = false;
 
 			// First, if the user doesn't have permission, disable
-			if  (currentUser.Permissions.HasPermission(SecuredFeatureIds.FeatureUpdate))
+			if  (currentUser.Permissions.HasPermission(SecuredFeatureIds.FeatureEdit))
 			{
 				// Then, if we have one thing selected, we can do stuff
 				if (featuresListView.SelectedItems.Count == 1) 
@@ -832,11 +830,11 @@ namespace TalmeTix.OnTime.UserInterface
 
 		private void featuresEmailAssignedToMenuItem_Click(object sender, System.EventArgs e)
 		{
-            currentUser.Settings.DefaultSettings.DefaultFeatureEmailContact = FeatureContacts.Assigned;
+            currentUser.Settings.DefaultSettings.DefaultFeatureEmailContact = FeatureContacts.AssignedTo;
 			featuresEmailAssignedToMenuItem.Checked = true;
 			featuresEmailRequestedByMenuItem.Checked = false;
 
-			EmailFeatureContact(FeatureContacts.Assigned);
+			EmailFeatureContact(FeatureContacts.AssignedTo);
 		}
 
 		private void featuresEmailRequestedByMenuItem_Click(object sender, System.EventArgs e)
@@ -852,7 +850,7 @@ namespace TalmeTix.OnTime.UserInterface
 		{
 			// A drag starts only with update permission, since dropping on a project saves the
 			// item straight away.
-			if (currentUser.Permissions.HasPermission(SecuredFeatureIds.DefectUpdate)) 
+			if (currentUser.Permissions.HasPermission(SecuredFeatureIds.DefectEdit)) 
 			{
 				// ItemDrag reads the first selected item, so with several items selected only that
 				// one is dragged.
@@ -866,7 +864,7 @@ namespace TalmeTix.OnTime.UserInterface
 
 		private void featuresListView_ItemDrag(object sender, System.Windows.Forms.ItemDragEventArgs e)
 		{
-			if (currentUser.Permissions.HasPermission(SecuredFeatureIds.FeatureUpdate)) 
+			if (currentUser.Permissions.HasPermission(SecuredFeatureIds.FeatureEdit)) 
 			{
 				int featureId = (int)featuresListView.SelectedItems[0].Tag;
 				Features features = new Features();
