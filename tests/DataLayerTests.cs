@@ -294,7 +294,7 @@ namespace TalmeTix.OnTime.Tests
 			Assert.Empty(new FilterConditions().GetCollectionByFilterId(filterId));
 		}
 
-		public static void AddCondition(int filterId, int order, int columnId, int operatorId, string value, bool isAnd)
+		internal static void AddCondition(int filterId, int order, int columnId, int operatorId, string value, bool isAnd)
 		{
 			FilterCondition condition = new FilterCondition();
 			condition.FilterId = filterId;
