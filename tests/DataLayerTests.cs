@@ -113,7 +113,7 @@ namespace TalmeTix.OnTime.Tests
 		}
 
 		/// <summary>Makes a database of version 3000 look like one of version 1.1 or 1.0.</summary>
-		private static string OldDatabase(string name, int version, bool keepRoleFeatures = false)
+		internal static string OldDatabase(string name, int version, bool keepRoleFeatures = false)
 		{
 			new OnTimeDatabase(TestDatabase.ServerConString).CreateNewDatabase(name);
 			string cs = TestDatabase.ConString(name);

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using TalmeTix.Common.Utilities;
 using TalmeTix.OnTime.Settings;
+using TalmeTix.OnTime.UserInterface;
 using Xunit;
 
 namespace TalmeTix.OnTime.Tests
@@ -58,21 +59,24 @@ namespace TalmeTix.OnTime.Tests
 		[Fact]
 		public void TrialFirstRunFixesExpiryThirtyDaysOutAndKeepsIt()
 		{
-			string file = TempFile();
 			AppSettings fresh = new AppSettings();
 			fresh.DemoKey = "Y";
-			fresh.Serialize(file);
+			fresh.Serialize();
+			try
+			{
+				AppDomain.CurrentDomain.SetData("AppSettings", AppSettings.Deserialize());
+				Assert.Equal(DateTime.Today.AddDays(30), OnTimeApplication.GetProductExpiration());
 
-			// The first run, as OnTimeApplication.GetProductExpiration does it.
-			AppSettings first = AppSettings.Deserialize(file);
-			Assert.True(first.DemoFirstRun);
-			first.DemoFirstRun = false;
-			first.DemoExpireDate = DateTime.Today.AddDays(30);
-			first.Serialize(file);
-
-			AppSettings later = AppSettings.Deserialize(file);
-			Assert.False(later.DemoFirstRun);
-			Assert.Equal(DateTime.Today.AddDays(30), later.DemoExpireDate);
+				// A later run reads the saved end and does not start the trial again.
+				AppSettings later = AppSettings.Deserialize();
+				Assert.False(later.DemoFirstRun);
+				AppDomain.CurrentDomain.SetData("AppSettings", later);
+				Assert.Equal(DateTime.Today.AddDays(30), OnTimeApplication.GetProductExpiration());
+			}
+			finally
+			{
+				File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "OnTime.config"));
+			}
 		}
 
 		[Fact]
