@@ -1,12 +1,9 @@
-using System;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using TalmeTix.OnTime.Settings;
 using TalmeTix.OnTime.UserInterface;
-using TalmeTix.OnTime.UserInterface.AppUpdaterService;
 using Xunit;
 
 namespace TalmeTix.OnTime.Tests
@@ -15,17 +12,16 @@ namespace TalmeTix.OnTime.Tests
 	{
 		private static readonly XNamespace Ns = "http://talmetix.example/webservices/";
 
-		private static AppSettings UseProxy(string address)
+		// The main database's settings, so that mail threads of other tests still find it.
+		private static void UseProxy(string address)
 		{
-			AppSettings settings = new AppSettings();
+			AppSettings settings = TestDatabase.Use();
 			settings.RegistrationInfo.CompanyName = "Acme";
 			settings.RegistrationInfo.ContactFirst = "Ann";
 			settings.RegistrationInfo.ContactLast = "Lee";
 			settings.RegistrationInfo.ContactEmail = "ann@acme.example";
 			settings.UseProxyForWebServices = true;
 			settings.ProxyServer = address;
-			AppDomain.CurrentDomain.SetData("AppSettings", settings);
-			return settings;
 		}
 
 		[Fact]
@@ -95,23 +91,18 @@ namespace TalmeTix.OnTime.Tests
 				+ "<product name='other' version='9.0'><ProductName>9.0</ProductName></product></versions>";
 			using (WebServices web = new WebServices(versions))
 			{
-				// The calls OnTimeApplication.CheckForUpdates makes.
-				AppSettings appSettings = UseProxy(web.Address);
-				AppUpdater appUpdater = new AppUpdater();
-				appUpdater.Proxy = new WebProxy(appSettings.ProxyServer);
-				ProductInfo[] products = appUpdater.GetNewVersionInfo("ontime", OnTimeConstants.CurrentWinProductVersion.ToString(), "", "us-eg");
-				NewUpdatesForm verForm = new NewUpdatesForm();
-				verForm.ProductInfoArray = products;
-				new FormDriver().Then(delegate
+				UseProxy(web.Address);
+				Assert.True(new FormDriver().Then(delegate
 				{
+					NewUpdatesForm verForm = FormDriver.Find<NewUpdatesForm>();
 					TabControl tabs = FormDriver.Field<TabControl>(verForm, "mainTabControl");
 					Assert.Equal(new[] {"Free Upgrade", "For-Fee Upgrade"}, tabs.TabPages.Cast<TabPage>().Select(t => t.Text));
 					Assert.Equal(new[] {"Fixes for 3.0", "All new"}, tabs.TabPages.Cast<TabPage>().Select(t => t.Controls[0].Text.Trim()));
 					FormDriver.Click(verForm, "closeButton");
-				}).Run(verForm);
+				}).Run(() => OnTimeApplication.CheckForUpdates()));
 
 				File.WriteAllText(Path.Combine(web.DataFolder, "versions.xml"), versions.Replace("'3.1'", "'1.1'").Replace("'4.0'", "'2.0'"));
-				Assert.Null(appUpdater.GetNewVersionInfo("ontime", OnTimeConstants.CurrentWinProductVersion.ToString(), "", "us-eg"));
+				Assert.False(new FormDriver().Run(() => OnTimeApplication.CheckForUpdates()));
 			}
 		}
 	}
