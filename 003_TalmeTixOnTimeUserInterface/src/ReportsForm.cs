@@ -118,6 +118,8 @@ namespace TalmeTix.OnTime.UserInterface
 				default:
 					report = new ProjectSummaryReport();
 					data = new Projects().GetProjectSummary();
+					// By name, as the procedure orders them: Mono's Select without a sort orders by the filter's column.
+					sortString = "[ProjectName]";
 					break;
 			}
 			DataTable table = DataTools.CopySubTable(data.Tables[0], filterString, sortString);
