@@ -9,7 +9,7 @@ mkdir -p data/sql data/web data/mail
 [ -f data/web/versions.xml ] || cp stubs/WebServices/data/versions.xml data/web/
 mono stubs/SqlServer/bin/Debug/net48/SqlServerStandIn.exe --port 1433 --data data/sql &
 mono stubs/WebServices/bin/Debug/net48/WebServicesStandIn.exe --port 8080 --data data/web &
-python3 -m aiosmtpd -n -l 127.0.0.1:8025 -c aiosmtpd.handlers.Mailbox data/mail &
+/usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:8025 -c aiosmtpd.handlers.Mailbox data/mail &
 trap 'kill $(jobs -p) 2>/dev/null' EXIT
 sleep 2
 MONO_IOMAP=all mono 003_TalmeTixOnTimeUserInterface/bin/Debug/net48/OnTime.exe
