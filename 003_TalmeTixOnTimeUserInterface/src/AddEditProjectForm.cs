@@ -236,11 +236,7 @@ namespace TalmeTix.OnTime.UserInterface
 		{
 			Projects projects = new Projects();
 			DataTable parents = projects.GetAllDataSet().Tables[0];
-			// A project cannot be its own parent.
-			foreach (DataRow row in parents.Select("ProjectId = " + project.ProjectId))
-			{
-				parents.Rows.Remove(row);
-			}
+			RemoveProject(parents, project.ProjectId);
 			EditUtils.FillList(parentComboBox, parents, "ProjectId", "(none)");
 
 			if (project.ProjectId == 0)
@@ -260,6 +256,21 @@ namespace TalmeTix.OnTime.UserInterface
 			EditUtils.SetDate(startDatePicker, project.StartDate);
 			EditUtils.SetDate(dueDatePicker, project.DueDate);
 			activeCheckBox.Checked = project.IsActive;
+		}
+
+		/// <summary>
+		/// A project cannot be its own parent or the child of a project below it.
+		/// </summary>
+		private static void RemoveProject(DataTable projects, int projectId)
+		{
+			foreach (DataRow row in projects.Select("ProjectId = " + projectId))
+			{
+				projects.Rows.Remove(row);
+				foreach (DataRow child in projects.Select("ParentId = " + projectId))
+				{
+					RemoveProject(projects, (int) child["ProjectId"]);
+				}
+			}
 		}
 
 		private void okButton_Click(object sender, System.EventArgs e)
