@@ -243,7 +243,6 @@ namespace TalmeTix.OnTime.UserInterface
 			}
 			else if (MessageBox.Show("Are you sure you want to delete the role '" + SelectedRole["RoleName"] + "'?", "Confirm Delete", MessageBoxButtons.YesNo) == DialogResult.Yes)
 			{
-				new SecurityRoleFeatures().Delete(roleId);
 				roles.Delete(roleId);
 				RefreshRoles();
 			}
