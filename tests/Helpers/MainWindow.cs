@@ -36,8 +36,12 @@ namespace TalmeTix.OnTime.Tests
 
 		public void ToolBar(string toolBar, string button)
 		{
+			// A click flips a toggle button before the ButtonClick event, as Mono's mouse handling does.
+			ToolBarButton clicked = Field<ToolBarButton>(button);
+			if (clicked.Style == ToolBarButtonStyle.ToggleButton)
+				clicked.Pushed = !clicked.Pushed;
 			typeof(ToolBar).GetMethod("OnButtonClick", BindingFlags.Instance | BindingFlags.NonPublic)
-				.Invoke(Field<ToolBar>(toolBar), new object[] { new ToolBarButtonClickEventArgs(Field<ToolBarButton>(button)) });
+				.Invoke(Field<ToolBar>(toolBar), new object[] { new ToolBarButtonClickEventArgs(clicked) });
 			Application.DoEvents();
 		}
 
