@@ -158,10 +158,11 @@ namespace TalmeTix.OnTime.Tests
 				{
 					// J64
 					string forums = "http://www.vendor-support.example/SupportForums";
-					using (Opener opener = new Opener(forums))
+					using (Opened opened = new Opened())
 					{
+						opened.Name(forums);
 						window.Menu("mainMenuSupportForumsMenuItem");
-						Assert.Equal(forums, opener.Opened());
+						Assert.EndsWith("/" + forums, opened.Wait(1).Single());
 					}
 
 					// J65: a key is refused.

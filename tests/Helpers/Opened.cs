@@ -27,6 +27,7 @@ namespace TalmeTix.OnTime.Tests
 		public void Name(string target)
 		{
 			string script = Path.Combine(dir, target);
+			Directory.CreateDirectory(Path.GetDirectoryName(script));
 			File.WriteAllText(script, "#!/bin/sh\necho \"$0\" >> '" + Record + "'\n");
 			Process.Start("chmod", "+x \"" + script + "\"").WaitForExit();
 			Environment.SetEnvironmentVariable("PATH", dir + ":" + path);
