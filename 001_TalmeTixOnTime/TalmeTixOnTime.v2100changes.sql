@@ -1,1 +1,0 @@
--- Version 2.1 changed no tables or procedures.

@@ -1,1 +1,0 @@
--- Version 3.0 changed no tables or procedures.

@@ -1,1 +1,0 @@
-UPDATE [dbo].[ApplicationInfo] SET DatabaseVersion = 3000;
