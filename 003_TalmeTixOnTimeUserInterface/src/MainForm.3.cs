@@ -347,7 +347,8 @@ namespace TalmeTix.OnTime.UserInterface
 			rtb.AppendText(sb.ToString());
 			rtb.SelectionFont = new Font(orig, orig.Style);
 			rtb.AppendText("\r\n");
-			rtb.SelectAll();
+			// Mono's SelectAll selects nothing when the text ends with a line break.
+			rtb.Select(0, rtb.TextLength);
 			rtb.Copy();
 		}
 
