@@ -347,7 +347,7 @@ namespace TalmeTix.OnTime.UserInterface
 			rtb.AppendText(sb.ToString());
 			rtb.SelectionFont = new Font(orig, orig.Style);
 			rtb.AppendText("\r\n");
-			// Mono's SelectAll selects nothing when the text starts with a line break.
+			// Mono's SelectAll selects nothing for this text, which starts and ends with line breaks.
 			rtb.Select(0, rtb.TextLength);
 			rtb.Copy();
 		}

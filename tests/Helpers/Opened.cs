@@ -24,13 +24,15 @@ namespace TalmeTix.OnTime.Tests
 			get { return Path.Combine(dir, "record"); }
 		}
 
-		public void Name(string target)
+		/// <summary>Returns the path of the recording script.</summary>
+		public string Name(string target)
 		{
 			string script = Path.Combine(dir, target);
 			Directory.CreateDirectory(Path.GetDirectoryName(script));
 			File.WriteAllText(script, "#!/bin/sh\necho \"$0\" >> '" + Record + "'\n");
 			Process.Start("chmod", "+x \"" + script + "\"").WaitForExit();
 			Environment.SetEnvironmentVariable("PATH", dir + ":" + path);
+			return script;
 		}
 
 		public string Program()
