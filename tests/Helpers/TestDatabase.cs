@@ -70,16 +70,18 @@ namespace TalmeTix.OnTime.Tests
 		}
 
 		/// <summary>
-		/// Starts a helper program (stopped when the run ends) and waits for a line of its output
-		/// containing readyText, or, when that is null, for it to accept connections on port.
+		/// Starts a helper program and waits for a line of its output containing readyText, or,
+		/// when that is null, for it to accept connections on port. A shell stops it once this
+		/// test process is gone (the test host is ended without running exit handlers).
 		/// </summary>
 		public static Process Launch(string file, string arguments, string readyText, int port = 0)
 		{
-			ProcessStartInfo info = new ProcessStartInfo(file, arguments);
+			ProcessStartInfo info = new ProcessStartInfo("bash", "-c \"eval \\\"exec $ONTIME_COMMAND\\\" & while kill -0 $ONTIME_TESTS 2>/dev/null; do sleep 1; done; kill $!\"");
+			info.EnvironmentVariables["ONTIME_COMMAND"] = file + " " + arguments;
+			info.EnvironmentVariables["ONTIME_TESTS"] = Process.GetCurrentProcess().Id.ToString();
 			info.UseShellExecute = false;
 			info.RedirectStandardOutput = true;
 			Process process = Process.Start(info);
-			AppDomain.CurrentDomain.ProcessExit += delegate { try { process.Kill(); } catch { } };
 			if (readyText == null)
 			{
 				for (int i = 0; i < 100; i++, Thread.Sleep(100))
