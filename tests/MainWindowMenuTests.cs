@@ -51,12 +51,12 @@ namespace TalmeTix.OnTime.Tests
 		{
 			Restoring(delegate
 			{
-				// A user's first start: nothing saved, no tree state (S7). The tree has a project to collapse.
+				// A user's first start: nothing saved, no tree state (S7). A database of its own keeps the
+				// tree short (Mono re-expands a long tree's root after it is shown).
+				new OnTimeDatabase(TestDatabase.ServerConString).CreateNewDatabase("Layout");
+				TestDatabase.Use("Layout");
 				DataLayerTests.AddProject("Layout");
-				User user = new Users().GetByUserId(1);
-				user.Settings = new UserSettings();
-				new Users().UpdateUser(user);
-				MainWindow window = new MainWindow();
+				MainWindow window = new MainWindow("Layout");
 				ColumnOrderListView defects = window.Field<ColumnOrderListView>("defectsListView");
 				defects.Columns[2].DisplayIndex = 0;
 				defects.Columns[3].Width = 123;
@@ -77,7 +77,7 @@ namespace TalmeTix.OnTime.Tests
 				Assert.Equal("[Name]", saved.DefectsSortString);
 				Assert.Equal("0;0-False;", saved.ProjectTreeViewState);
 
-				using (MainWindow reopened = new MainWindow())
+				using (MainWindow reopened = new MainWindow("Layout"))
 				{
 					defects = reopened.Field<ColumnOrderListView>("defectsListView");
 					Assert.Equal(saved.DefectsListViewColumnSettings.ColumnOrderArray, defects.GetColumnOrders());

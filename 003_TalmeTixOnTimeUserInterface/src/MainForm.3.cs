@@ -597,12 +597,12 @@ namespace TalmeTix.OnTime.UserInterface
 			this.doingInitialTreeExpansion = true;
 			projectsTreeView.ExpandAll();
 
-			// Allow future AfterExpand events to go through.
-			this.doingInitialTreeExpansion = false;
-
 			// The saved expand/collapse state is applied only after ExpandAll, so nodes the user
 			// had collapsed end up collapsed again rather than left open by the full expansion.
 			projectsTreeView.SetTreeState(currentUser.Settings.WindowSettings.MainWindow.ProjectTreeViewState);
+
+			// Allow future AfterExpand events to go through.
+			this.doingInitialTreeExpansion = false;
 			projectsTreeView.EndUpdate();
 
 			// The defect and feature lists are reloaded only after a database read. A tree rebuilt

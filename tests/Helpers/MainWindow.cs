@@ -15,9 +15,9 @@ namespace TalmeTix.OnTime.Tests
 	{
 		public readonly MainForm Form;
 
-		public MainWindow()
+		public MainWindow(string database = TestDatabase.Name)
 		{
-			TestDatabase.Use();
+			TestDatabase.Use(database);
 			Form = new MainForm();
 			Form.Show();
 			Application.DoEvents();

@@ -33,12 +33,12 @@ namespace TalmeTix.OnTime.Tests
 			return ServerConString + ";database=" + database;
 		}
 
-		/// <summary>Settings and principal for the main database; returns the settings.</summary>
-		public static AppSettings Use()
+		/// <summary>Settings and principal for the main database (or another); returns the settings.</summary>
+		public static AppSettings Use(string database = Name)
 		{
 			Start();
 			AppSettings settings = new AppSettings();
-			settings.ConString = ConString(Name);
+			settings.ConString = ConString(database);
 			AppDomain.CurrentDomain.SetData("AppSettings", settings);
 			Thread.CurrentPrincipal = new GenericPrincipal(new GenericIdentity("1"), null);
 			AppDomain.CurrentDomain.SetData("CurrentUser", new Users().GetByUserId(1));

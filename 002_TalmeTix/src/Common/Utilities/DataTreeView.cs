@@ -97,13 +97,12 @@ namespace TalmeTix.Common.Utilities
 
 		/// <summary>
 		/// Writes the selected tag, then each top-level node's tag and expanded flag, e.g.
-		/// "5;5-True;7-False;", with -1 for the selected tag when no node is selected. Needs
-		/// non-null tags.
+		/// "5;5-True;7-False;". Needs a selected node and non-null tags.
 		/// </summary>
 		public string GetTreeState()
 		{
 			System.Text.StringBuilder s = new System.Text.StringBuilder();
-			s.Append( SelectedNode == null ? "-1" : SelectedNode.Tag.ToString() );
+			s.Append( SelectedNode.Tag.ToString() );
 			s.Append( ";" );
 			foreach ( System.Windows.Forms.TreeNode node in Nodes )
 			{
