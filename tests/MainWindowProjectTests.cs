@@ -77,6 +77,13 @@ namespace TalmeTix.OnTime.Tests
 				window.Drive(driver, () => window.Menu("mainMenuProjecDeleteMenuItem"));
 				Assert.Null(MainWindow.FindNode(window.Field<TreeView>("projectsTreeView").Nodes, sub));
 				Assert.Null(defects.GetByDefectId(subDefect));
+				TreeView tree = window.Field<TreeView>("projectsTreeView");
+				Assert.Same(tree.Nodes[0], tree.SelectedNode);
+				Assert.Contains(otherDefect, window.Ids("defectsListView"));
+				bool editOpened = false;
+				driver = new FormDriver().Then(() => { FormDriver.Find<AddEditProjectForm>().Close(); editOpened = true; });
+				window.Drive(driver, () => window.Menu("mainMenuProjecEditMenuItem"));
+				Assert.False(editOpened);
 			}
 		}
 	}

@@ -11,6 +11,7 @@ namespace TalmeTix.Common.Utilities
 		private string dataParentField = "";
 		private string dataTagField = "";
 		private string dataTextField = "";
+		private bool refreshing;
 
 		public DataTreeView()
 		{
@@ -61,10 +62,12 @@ namespace TalmeTix.Common.Utilities
 		}
 
 		/// <summary>
-		/// Rebuilds the nodes from DataTableSource.
+		/// Rebuilds the nodes from DataTableSource, then selects the node of the tag that was
+		/// selected, or the first top node when that tag is gone.
 		/// </summary>
 		public void RefreshDataTree()
 		{
+			object selected = SelectedNode == null ? null : SelectedNode.Tag;
 			Nodes.Clear();
 			System.Windows.Forms.TreeNodeCollection top = Nodes;
 			if (showRootParent)
@@ -75,7 +78,10 @@ namespace TalmeTix.Common.Utilities
 				top = root.Nodes;
 			}
 			if (dataTableSource == null)
+			{
+				SelectAfterRefresh(null);
 				return;
+			}
 
 			System.Collections.Hashtable nodes = new System.Collections.Hashtable();
 			foreach (DataRow row in dataTableSource.Rows)
@@ -93,6 +99,22 @@ namespace TalmeTix.Common.Utilities
 				else
 					top.Add(node);
 			}
+			SelectAfterRefresh(selected == null ? null : (System.Windows.Forms.TreeNode)nodes[selected]);
+		}
+
+		// Mono's SelectedNode goes on returning a node that Nodes.Clear removed. No AfterSelect
+		// is raised for this selection: the caller sets the expansion state after the rebuild.
+		private void SelectAfterRefresh(System.Windows.Forms.TreeNode kept)
+		{
+			refreshing = true;
+			SelectedNode = kept != null ? kept : (Nodes.Count > 0 ? Nodes[0] : null);
+			refreshing = false;
+		}
+
+		protected override void OnAfterSelect(System.Windows.Forms.TreeViewEventArgs e)
+		{
+			if (!refreshing)
+				base.OnAfterSelect(e);
 		}
 
 		/// <summary>
