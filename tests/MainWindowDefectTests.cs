@@ -170,13 +170,12 @@ namespace TalmeTix.OnTime.Tests
 				mailed.Email = "admin@example.test";
 				new Users().UpdateUser(mailed);
 				string link = "mailto:admin@example.test?subject=Regarding Defect Id #" + id;
-				opened.Name(link);
 				FormDriver driver = new FormDriver();
 				window.Drive(driver, () => window.Menu("defectsEmailAssignedToMenuItem"));
 				Assert.Equal(new[] { "Can't E-mail: Noone has been assigned to this defect." }, driver.MessageBoxes);
 				window.Menu("defectsEmailReportedByMenuItem");
 				window.ToolBar("defectToolBar", "emailDefectsToolBarButton");
-				Assert.Equal(new[] { link, link }, opened.Wait(2).Select(Path.GetFileName));
+				Assert.Equal(new[] { link, link }, opened.Wait(2));
 
 				// J29: the stamp goes to the end of the notes and starts editing.
 				tabs.SelectedIndex = 3;
@@ -200,9 +199,10 @@ namespace TalmeTix.OnTime.Tests
 				Assert.Equal("Edit", window.Field<Button>("editDefectNotesButton").Text);
 
 				// J30: a file attached through the dialog, stored in the database.
-				string viewer = opened.Program();
+				string notes = Path.Combine(Path.GetTempPath(), "notes" + id + ".txt");
+				File.WriteAllText(notes, "Jams after the second page");
 				tabs.SelectedIndex = 4;
-				Attachment(window, () => window.Field<Button>("addDefectAttachmentButton").PerformClick(), viewer, "Viewer");
+				Attachment(window, () => window.Field<Button>("addDefectAttachmentButton").PerformClick(), notes, "Notes");
 				int attachment = window.Ids("defectAttachmentsListView").Single();
 				// J16: the attachments list follows the selected defect.
 				window.SelectRow("defectsListView", closed);
@@ -213,21 +213,21 @@ namespace TalmeTix.OnTime.Tests
 				// J31: a double-click edits the attachment's details.
 				ListView files = window.Field<ListView>("defectAttachmentsListView");
 				window.SelectRow("defectAttachmentsListView", attachment);
-				Attachment(window, () => Invoke(files, typeof(Control), "OnDoubleClick", EventArgs.Empty), viewer, "Viewer program");
-				Assert.Equal("Viewer program", files.Items[0].SubItems[3].Text);
+				Attachment(window, () => Invoke(files, typeof(Control), "OnDoubleClick", EventArgs.Empty), notes, "Jam notes");
+				Assert.Equal("Jam notes", files.Items[0].SubItems[3].Text);
 
-				// J33: Open writes the stored file beside the program and starts it.
+				// J33: Open writes the stored file beside the program and hands it to the desktop.
 				window.SelectRow("defectAttachmentsListView", attachment);
 				window.Field<Button>("openDefectAttachmentButton").PerformClick();
-				string copy = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "TempFiles", "viewer.exe");
+				string copy = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "TempFiles", Path.GetFileName(notes));
 				Assert.Equal(copy, opened.Wait(3)[2]);
-				Assert.Equal(File.ReadAllBytes(viewer), File.ReadAllBytes(copy));
+				Assert.Equal(File.ReadAllBytes(notes), File.ReadAllBytes(copy));
 				File.Delete(copy);
 				if (Directory.GetFileSystemEntries(Path.GetDirectoryName(copy)).Length == 0)
 					Directory.Delete(Path.GetDirectoryName(copy));
 
 				// J34: Save As writes the stored file where the save dialog points.
-				string kept = Path.Combine(Path.GetTempPath(), "kept" + attachment + ".exe");
+				string kept = Path.Combine(Path.GetTempPath(), "kept" + attachment + ".txt");
 				driver = new FormDriver();
 				driver.Then(() =>
 				{
@@ -239,8 +239,9 @@ namespace TalmeTix.OnTime.Tests
 				});
 				window.Drive(driver, () => window.Field<Button>("saveDefectAttachmentButton").PerformClick());
 				Assert.Equal(new[] { "Save Success!: File saved successfully" }, driver.MessageBoxes);
-				Assert.Equal(File.ReadAllBytes(viewer), File.ReadAllBytes(kept));
+				Assert.Equal(File.ReadAllBytes(notes), File.ReadAllBytes(kept));
 				File.Delete(kept);
+				File.Delete(notes);
 
 				// J32: Remove, once confirmed.
 				window.Drive(new FormDriver().Answer(DialogResult.Yes), () => window.Field<Button>("removeDefectAttachmentButton").PerformClick());

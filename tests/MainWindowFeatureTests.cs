@@ -177,9 +177,8 @@ namespace TalmeTix.OnTime.Tests
 				string link = "mailto:lee@example.org?subject=Regarding Feature Id #" + id;
 				using (Opened opened = new Opened())
 				{
-					opened.Name(link);
 					window.ToolBar("featuresToolBar", "emailFeaturesToolBarButton");
-					Assert.Equal(link, Path.GetFileName(opened.Wait(1).Single()));
+					Assert.Equal(link, opened.Wait(1).Single());
 				}
 				FormDriver driver = new FormDriver();
 				window.Drive(driver, () => window.Field<MenuItem>("featuresEmailRequestedByMenuItem").PerformClick());
@@ -261,7 +260,8 @@ namespace TalmeTix.OnTime.Tests
 
 				// J51: the attachment edited to link another file; J53: Open hands that file over.
 				Opened opened = new Opened();
-				string linked = opened.Name("linked.sh");
+				string linked = Path.Combine(folder, "linked.txt");
+				File.WriteAllText(linked, "linked");
 				driver = new FormDriver().Then(() =>
 				{
 					AddEditAttachmentForm f = FormDriver.Find<AddEditAttachmentForm>();
@@ -271,7 +271,7 @@ namespace TalmeTix.OnTime.Tests
 				});
 				window.Drive(driver, () => window.Field<Button>("editFeatureAttachmentButton").PerformClick());
 				Attachment attachment = new Attachments().GetByAttachmentId(attachmentId);
-				Assert.Equal(new object[] { "linked.sh", false, "Spec" }, new object[] { attachment.FileName, attachment.StoreInDB, attachment.Description });
+				Assert.Equal(new object[] { "linked.txt", false, "Spec" }, new object[] { attachment.FileName, attachment.StoreInDB, attachment.Description });
 				window.SelectRow("featureAttachmentsListView", attachmentId);
 				Assert.False(window.Field<Button>("saveFeatureAttachmentButton").Enabled);
 				window.Field<Button>("openFeatureAttachmentButton").PerformClick();

@@ -160,9 +160,8 @@ namespace TalmeTix.OnTime.Tests
 					string forums = "http://www.vendor-support.example/SupportForums";
 					using (Opened opened = new Opened())
 					{
-						opened.Name(forums);
 						window.Menu("mainMenuSupportForumsMenuItem");
-						Assert.EndsWith("/" + forums, opened.Wait(1).Single());
+						Assert.Equal(forums, opened.Wait(1).Single());
 					}
 
 					// J65: a key is refused.

@@ -470,7 +470,7 @@ namespace TalmeTix.OnTime.UserInterface
 
 		private void mainMenuSupportForumsMenuItem_Click(object sender, System.EventArgs e)
 		{
-			System.Diagnostics.Process.Start("http://www.vendor-support.example/SupportForums");
+			UIUtils.Open("http://www.vendor-support.example/SupportForums");
 		}
 
 		private void AddProject()

@@ -893,7 +893,7 @@ namespace TalmeTix.OnTime.UserInterface
 				string mailLink = "mailto:" + user.Email +
 					"?subject=Regarding Defect Id #" + defect.DefectId;
 
-				System.Diagnostics.Process.Start( mailLink);
+				UIUtils.Open( mailLink);
 
 			}
 		}

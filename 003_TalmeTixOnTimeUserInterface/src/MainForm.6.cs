@@ -371,7 +371,7 @@ namespace TalmeTix.OnTime.UserInterface
 				email += "?subject=Regarding Feature Id #" + feature.FeatureId.ToString();
 
 				// E-mail that user
-				Process.Start(email);
+				UIUtils.Open(email);
 			}
 
 		}

@@ -178,7 +178,7 @@ namespace TalmeTix.OnTime.UserInterface
 			if (Uri.TryCreate(e.LinkText, UriKind.Absolute, out linkUri)
 				&& (linkUri.Scheme == Uri.UriSchemeHttp || linkUri.Scheme == Uri.UriSchemeHttps || linkUri.Scheme == Uri.UriSchemeMailto))
 			{
-				Process.Start(linkUri.AbsoluteUri);
+				UIUtils.Open(linkUri.AbsoluteUri);
 			}
 		}
 	}

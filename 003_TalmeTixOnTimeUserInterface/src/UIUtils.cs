@@ -67,6 +67,20 @@ namespace TalmeTix.OnTime.UserInterface
 			}
 		}
 
+		/// <summary>
+		/// Opens a link or file with the program the desktop has for it. Mono's Process.Start runs
+		/// only programs, so a target it cannot start goes to xdg-open, as one argument.
+		/// </summary>
+		public static void Open(string target)
+		{
+			try {
+				Process.Start(target);
+			}
+			catch (System.ComponentModel.Win32Exception) {
+				Process.Start("xdg-open", "\"" + target + "\"");
+			}
+		}
+
 		public static void OpenAttachment(Attachment attachment)
 		{
 			string attachmentPath;
@@ -112,7 +126,7 @@ namespace TalmeTix.OnTime.UserInterface
 			}
 
 			try {
-				Process.Start(attachmentPath);
+				Open(attachmentPath);
 			}
 			catch (Exception err) {
 				MessageBox.Show(err.Message, "Error Opening File");
