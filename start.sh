@@ -5,7 +5,7 @@
 set -e
 cd "$(dirname "$0")"
 dotnet build OnTime.slnx -nologo -v q
-mkdir -p data/sql data/web data/mail
+mkdir -p data/sql data/web data/mail/tmp data/mail/new data/mail/cur
 [ -f data/web/versions.xml ] || cp stubs/WebServices/data/versions.xml data/web/
 mono stubs/SqlServer/bin/Debug/net48/SqlServerStandIn.exe --port 1433 --data data/sql &
 mono stubs/WebServices/bin/Debug/net48/WebServicesStandIn.exe --port 8080 --data data/web &
