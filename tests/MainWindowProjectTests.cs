@@ -40,6 +40,17 @@ namespace TalmeTix.OnTime.Tests
 				TreeNode added = window.Field<TreeView>("projectsTreeView").Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text == "Tree top").Nodes.Cast<TreeNode>().First(n => n.Text == "Tree new");
 				Assert.Equal(top, new Projects().GetByProjectId((int)added.Tag).ParentId);
 
+				// Adding with "All Projects" expanded and selected keeps it expanded.
+				window.SelectProject(0);
+				window.Field<TreeView>("projectsTreeView").Nodes[0].Expand();
+				driver = new FormDriver();
+				driver.Then(() => { AddEditProjectForm f = FormDriver.Find<AddEditProjectForm>(); FormDriver.Field<TextBox>(f, "nameTextBox").Text = "Tree beside"; FormDriver.Click(f, "okButton"); });
+				window.Drive(driver, () => window.Menu("mainMenuProjectNewMenuItem"));
+				TreeNode root = window.Field<TreeView>("projectsTreeView").Nodes[0];
+				Assert.True(root.IsExpanded);
+				Assert.Contains("Tree beside", root.Nodes.Cast<TreeNode>().Select(n => n.Text));
+				Assert.Contains("Tree top", root.Nodes.Cast<TreeNode>().Select(n => n.Text));
+
 				// J11: editing the selected project.
 				window.SelectProject(sub);
 				driver = new FormDriver();

@@ -592,9 +592,9 @@ namespace TalmeTix.OnTime.UserInterface
 			projectsTreeView.DataTagField = "ProjectId";
 			projectsTreeView.DataTextField = "Name";
 
-			projectsTreeView.RefreshDataTree();
 			// Set flag so we don't hit database again
 			this.doingInitialTreeExpansion = true;
+			projectsTreeView.RefreshDataTree();
 			projectsTreeView.ExpandAll();
 
 			// The saved expand/collapse state is applied only after ExpandAll, so nodes the user
