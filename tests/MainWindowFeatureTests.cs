@@ -276,6 +276,12 @@ namespace TalmeTix.OnTime.Tests
 				Assert.False(window.Field<Button>("saveFeatureAttachmentButton").Enabled);
 				window.Field<Button>("openFeatureAttachmentButton").PerformClick();
 				Assert.Equal(linked, opened.Wait(1).Single());
+				// A linked file that was moved away shows the error box and goes to no opener.
+				File.Delete(linked);
+				driver = new FormDriver();
+				window.Drive(driver, () => window.Field<Button>("openFeatureAttachmentButton").PerformClick());
+				Assert.StartsWith("Error Opening File", driver.MessageBoxes.Single());
+				Assert.Single(opened.Wait(1));
 				opened.Dispose();
 
 				// J52: removed after the confirmation.

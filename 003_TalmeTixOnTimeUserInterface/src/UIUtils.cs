@@ -69,7 +69,8 @@ namespace TalmeTix.OnTime.UserInterface
 
 		/// <summary>
 		/// Opens a link or file with the program the desktop has for it. Mono's Process.Start runs
-		/// only programs, so a target it cannot start goes to xdg-open, as one argument.
+		/// only programs, so a target it cannot start goes to xdg-open, as one argument; a rooted
+		/// path that is not there is not, and the exception goes on to the caller.
 		/// </summary>
 		public static void Open(string target)
 		{
@@ -77,6 +78,8 @@ namespace TalmeTix.OnTime.UserInterface
 				Process.Start(target);
 			}
 			catch (System.ComponentModel.Win32Exception) {
+				if (Path.IsPathRooted(target) && ! File.Exists(target))
+					throw;
 				Process.Start("xdg-open", "\"" + target + "\"");
 			}
 		}
