@@ -353,6 +353,14 @@ namespace TalmeTix.OnTime.Tests
 			Assert.Single(offered.Select("Name = 'Open logins'"));
 			Assert.Single(offered.Select("Name = 'Everyone''s'"));
 			Assert.Empty(offered.Select("Name = 'Someone''s'"));
+
+			// "Within this week" runs from this week's Monday and holds today, a Sunday too; last week ends there.
+			DateTime start, end, lastStart, lastEnd;
+			WithinDateOperators.GetDates(WithinDateOperators.ThisWeek, out start, out end);
+			WithinDateOperators.GetDates(WithinDateOperators.LastWeek, out lastStart, out lastEnd);
+			Assert.Equal(DayOfWeek.Monday, start.DayOfWeek);
+			Assert.InRange(DateTime.Today, start, end.AddDays(-1));
+			Assert.Equal(start, lastEnd);
 		}
 
 		[Fact]
@@ -529,10 +537,36 @@ namespace TalmeTix.OnTime.Tests
 				Assert.Contains("dana@example.org", mail);
 				Assert.Contains("Defect " + defectId + " added: Printer jams", mail);
 				Assert.Contains("by Administrator", mail);
+
+				// With the assignees told of no changes, a removed attachment still goes to the reporter and
+				// the requester that are told of changes.
+				settings.DefectChangedNotifyAssignee = false;
+				settings.FeatureChangedNotifyAssignee = false;
+				handler.UpdateNotificationSettings(settings);
+				Defect reported = NewDefect(defect.ProjectId, "Toner smears");
+				reported.ReportedById = defect.AssignedToId;
+				reported = new Defects().GetByDefectId(new Defects().AddDefect(reported));
+				Feature requested = NewFeature(defect.ProjectId, "Duplex printing");
+				requested.RequestedById = defect.AssignedToId;
+				requested = new Features().GetByFeatureId(new Features().AddFeature(requested));
+				reported.AttachFile(NewAttachment("log.txt", null));
+				requested.AttachFile(NewAttachment("draft.txt", null));
+				new Attachments().Delete((int)reported.GetAttachments().Tables[0].Rows[0]["AttachmentId"]);
+				new Attachments().Delete((int)requested.GetAttachments().Tables[0].Rows[0]["AttachmentId"]);
+				foreach (string subject in new[] { "Defect " + reported.DefectId + " attachment removed", "Feature " + requested.FeatureId + " attachment removed" })
+				{
+					mail = null;
+					for (int i = 0; i < 100 && mail == null; i++, Thread.Sleep(100))
+						mail = Directory.GetFiles(Path.Combine(mailbox, "new")).Select(File.ReadAllText).FirstOrDefault(m => m.Contains(subject));
+					Assert.NotNull(mail);
+					Assert.Contains("dana@example.org", mail);
+				}
 			}
 			finally
 			{
 				settings.SmtpServer = "";
+				settings.DefectChangedNotifyAssignee = true;
+				settings.FeatureChangedNotifyAssignee = true;
 				handler.UpdateNotificationSettings(settings);
 			}
 		}

@@ -36,7 +36,7 @@ namespace TalmeTix.OnTime.DataLayer
 			attachment.SourceId=DefectId;
 			attachment.SourceType=AttachmentSourceTypes.Defect;
 			Attachments atts=new Attachments();
-			atts.AddAttachment(attachment);
+			attachment.AttachmentId=atts.AddAttachment(attachment);
 			// A null old value with the attachment as the new value marks an addition.
 			NotificationServices.ProcessNotifications(null, attachment);
 		}

@@ -146,9 +146,11 @@ namespace TalmeTix.OnTime.DataLayer
 		}
 		public override void Delete(int defectId)
 		{
-			// A missing id makes GetByDefectId return null, and the next call then throws.
 			Defects defects=new Defects();
 			Defect defect=defects.GetByDefectId(defectId);
+			// A defect that is already gone leaves nothing to delete or notify.
+			if(defect==null)
+				return;
 			// Attachments go first so no rows are left pointing at a deleted defect.
 			defect.DeleteAllAttachments();
 			base.Delete(defect.DefectId);

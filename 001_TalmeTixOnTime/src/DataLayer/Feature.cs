@@ -33,7 +33,7 @@ namespace TalmeTix.OnTime.DataLayer
 			attachment.SourceId=FeatureId;
 			attachment.SourceType=AttachmentSourceTypes.Feature;
 			Attachments atts=new Attachments();
-			atts.AddAttachment(attachment);
+			attachment.AttachmentId=atts.AddAttachment(attachment);
 			// The notification goes out only after the insert has completed without error.
 			NotificationServices.ProcessNotifications(null,attachment);
 			

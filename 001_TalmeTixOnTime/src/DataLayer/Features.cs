@@ -174,6 +174,9 @@ namespace TalmeTix.OnTime.DataLayer
 		{
 			Features features = new Features();
 			Feature existingFeature = features.GetByFeatureId(featureId);
+			// A feature that is already gone leaves nothing to delete or notify.
+			if (existingFeature == null)
+				return;
 			existingFeature.DeleteAllAttachments();
 
 			base.Delete(existingFeature.FeatureId);

@@ -212,7 +212,7 @@ namespace TalmeTix.OnTime.DataLayer
 				items.Append(DataTools.GetResourceManager().GetString("currentUser"));
 			}
 
-			foreach(DataRow listItem in listItems.Tables[0].Select(listValueColumn + " in (" + this.FilterValue1 + ")"))
+			foreach(DataRow listItem in listItems.Tables[0].Select(listValueColumn + " in (" + FilterItems + ")"))
 			{
 				if(items.Length > 0)
 				{

@@ -118,9 +118,7 @@ namespace TalmeTix.OnTime.DataLayer
 									message.AddEmailTo(assignedToBackup);
 							}
 
-							// The reporter block is also gated by DefectChangedNotifyAssignee, the
-							// same flag as the assignee block.
-							if (notificationSettings.DefectChangedNotifyAssignee)
+							if (notificationSettings.DefectChangedNotifyReportedBy)
 							{
 								if (reportedBy != null)
 									message.AddEmailTo(reportedBy);
@@ -154,7 +152,7 @@ namespace TalmeTix.OnTime.DataLayer
 									message.AddEmailTo(assignedToBackup);
 							}
 
-							if (notificationSettings.FeatureChangedNotifyAssignee)
+							if (notificationSettings.FeatureChangedNotifyRequestedBy)
 							{
 								if (requestedBy != null)
 									message.AddEmailTo(requestedBy);
@@ -222,7 +220,7 @@ namespace TalmeTix.OnTime.DataLayer
 									message.AddEmailTo(assignedToBackup);
 							}
 
-							if (notificationSettings.DefectChangedNotifyAssignee)
+							if (notificationSettings.DefectChangedNotifyReportedBy)
 							{
 								if (reportedBy != null)
 									message.AddEmailTo(reportedBy);
@@ -256,7 +254,7 @@ namespace TalmeTix.OnTime.DataLayer
 									message.AddEmailTo(assignedToBackup);
 							}
 
-							if (notificationSettings.FeatureChangedNotifyAssignee)
+							if (notificationSettings.FeatureChangedNotifyRequestedBy)
 							{
 								if (requestedBy != null)
 									message.AddEmailTo(requestedBy);

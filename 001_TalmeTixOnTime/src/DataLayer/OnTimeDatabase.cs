@@ -158,9 +158,10 @@ namespace TalmeTix.OnTime.DataLayer
 				// the reader throws.
 				Stream s = a.GetManifestResourceStream(a.GetName().Name + "." + name);
 
-				StreamReader sr = new StreamReader(s);
-
-				return sr.ReadToEnd();
+				using (StreamReader sr = new StreamReader(s))
+				{
+					return sr.ReadToEnd();
+				}
 			}
 			catch(Exception e) 
 			{

@@ -87,13 +87,13 @@ namespace TalmeTix.OnTime.DataLayer
 					break;
 				case ThisWeek:
 					systemNow = System.DateTime.Now;
-					systemNow = systemNow.AddDays(1 - (int)System.DateTime.Now.DayOfWeek);
+					systemNow = systemNow.AddDays(-(((int)System.DateTime.Now.DayOfWeek + 6) % 7));
 					startDate = systemNow.Date;
 					endDate = startDate.AddDays(7);
 					break;
 				case LastWeek:
 					systemNow = System.DateTime.Now;
-					systemNow = systemNow.AddDays(-(int)System.DateTime.Now.DayOfWeek-6);
+					systemNow = systemNow.AddDays(-(((int)System.DateTime.Now.DayOfWeek + 6) % 7) - 7);
 					startDate = systemNow.Date;
 					endDate = startDate.AddDays(7);
 					break;

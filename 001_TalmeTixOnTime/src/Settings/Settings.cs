@@ -182,8 +182,10 @@ namespace TalmeTix.OnTime.Settings
 				{
 					reader = new StreamReader(_filePath);
 				}
-				ret =(AppSettings)ser.Deserialize(reader);
-				reader.Close();
+				using (reader)
+				{
+					ret =(AppSettings)ser.Deserialize(reader);
+				}
 				// A stored string that contains "server" is taken as clear text and encrypted in
 				// memory, so ConString can decrypt it either way.
 				if(ret.EncryptedConString.IndexOf("server")>=0)

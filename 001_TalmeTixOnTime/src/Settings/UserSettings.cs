@@ -297,10 +297,12 @@ namespace TalmeTix.OnTime.Settings
 
         public AppearanceSettings()
         {
-            Font defaultFont = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Regular, GraphicsUnit.Point);
-            ProjectTreeFont = Utils.FontToString(defaultFont);
-            DefectListFont = Utils.FontToString(defaultFont);
-            FeatureListFont = Utils.FontToString(defaultFont);
+            using (Font defaultFont = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Regular, GraphicsUnit.Point))
+            {
+                ProjectTreeFont = Utils.FontToString(defaultFont);
+                DefectListFont = Utils.FontToString(defaultFont);
+                FeatureListFont = Utils.FontToString(defaultFont);
+            }
         }
     }
 
