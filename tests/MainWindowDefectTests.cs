@@ -169,7 +169,7 @@ namespace TalmeTix.OnTime.Tests
 				User mailed = new Users().GetByUserId(1);
 				mailed.Email = "admin@example.test";
 				new Users().UpdateUser(mailed);
-				string link = "mailto:admin@example.test?subject=Regarding Defect Id #" + id;
+				string link = "mailto:admin@example.test?subject=Regarding Defect Id %23" + id;
 				FormDriver driver = new FormDriver();
 				window.Drive(driver, () => window.Menu("defectsEmailAssignedToMenuItem"));
 				Assert.Equal(new[] { "Can't E-mail: Noone has been assigned to this defect." }, driver.MessageBoxes);

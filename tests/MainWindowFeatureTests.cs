@@ -173,8 +173,8 @@ namespace TalmeTix.OnTime.Tests
 				window.SelectProject(project);
 				window.SelectRow("featuresListView", id);
 
-				// J47: the Email button hands the assignee's mailto link over (its subject unescaped, S13).
-				string link = "mailto:lee@example.org?subject=Regarding Feature Id #" + id;
+				// J47: the Email button hands the assignee's mailto link over, the '#' before the id escaped.
+				string link = "mailto:lee@example.org?subject=Regarding Feature Id %23" + id;
 				using (Opened opened = new Opened())
 				{
 					window.ToolBar("featuresToolBar", "emailFeaturesToolBarButton");

@@ -131,6 +131,25 @@ namespace TalmeTix.OnTime.Tests
 					}), () => window.Menu("manageDatabaseMenuItem"));
 					Assert.Equal(conString, settings.ConString);
 
+					// J61: a database whose login is cancelled reopens the dialog; Cancel there goes back to the
+					// database in use. Were the dialog to come back again, the last step signs in to end the loop.
+					new OnTimeDatabase(TestDatabase.ServerConString).CreateNewDatabase("Switch");
+					window.Drive(new FormDriver().Then(delegate
+					{
+						ManageDatabaseForm f = FormDriver.Find<ManageDatabaseForm>();
+						FormDriver.Field<TextBox>(f, "databaseTextBox").Text = "Switch";
+						FormDriver.Click(f, "openButton");
+					}).Then(() => FormDriver.Click(FormDriver.Find<LoginForm>(), "cancelButton"))
+					.Then(() => FormDriver.Click(FormDriver.Find<ManageDatabaseForm>(), "cancelButton"))
+					.Then(delegate
+					{
+						LoginForm f = FormDriver.Find<LoginForm>();
+						FormDriver.Field<TextBox>(f, "loginTextBox").Text = "admin";
+						FormDriver.Click(f, "okButton");
+					}), () => window.Menu("manageDatabaseMenuItem"));
+					Assert.Equal(conString, settings.ConString);
+					Assert.Equal(conString, AppSettings.Deserialize().ConString);
+
 					// J62: OK applies the fonts and hides inactive projects.
 					TreeView tree = window.Field<TreeView>("projectsTreeView");
 					Assert.NotNull(MainWindow.FindNode(tree.Nodes, inactive.ProjectId));

@@ -218,15 +218,21 @@ namespace TalmeTix.OnTime.UserInterface
 			{
 				ManageDatabaseForm mdf = new ManageDatabaseForm();
 				OnTimeDatabase ontdb = new OnTimeDatabase(settings.ConString);
+				string currentConString = settings.ConString;
 				if (mdf.ShowDialog() == DialogResult.OK)
 				{
 					ontdb.ConnectionString = settings.ConString;
 					// Keeps reopening the database dialog until the connection string in settings
 					// points to a database that passes verification for the current user.
-					// Cancelling the dialog does not leave the loop; only a valid database does.
+					// Cancelling the dialog leaves the loop and goes back to the database in use.
 					while((!OnTimeApplication.VerifyDatabaseAndUser(ontdb)))
 					{
-						mdf.ShowDialog();
+						if (mdf.ShowDialog() == DialogResult.Cancel)
+						{
+							settings.ConString = currentConString;
+							settings.Serialize();
+							break;
+						}
 						ontdb.ConnectionString = settings.ConString;
 					}
 					// Once the database has changed, the user's preferences, the project tree and
@@ -350,6 +356,8 @@ namespace TalmeTix.OnTime.UserInterface
 			// Mono's SelectAll selects nothing for this text, which starts and ends with line breaks.
 			rtb.Select(0, rtb.TextLength);
 			rtb.Copy();
+			orig.Dispose();
+			rtb.Dispose();
 		}
 
 

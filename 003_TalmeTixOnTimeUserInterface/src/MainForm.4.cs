@@ -657,11 +657,11 @@ namespace TalmeTix.OnTime.UserInterface
 				{
 					try
 					{
-						FileStream outputFile = new FileStream(saveFileDialog.FileName, FileMode.Create);
-						
-						// write the data
-						outputFile.Write(attachment.FileData, 0, attachment.FileData.Length);
-						outputFile.Close();
+						using (FileStream outputFile = new FileStream(saveFileDialog.FileName, FileMode.Create))
+						{
+							// write the data
+							outputFile.Write(attachment.FileData, 0, attachment.FileData.Length);
+						}
 						MessageBox.Show ( "File saved successfully", "Save Success!");
 					}
 					catch ( Exception f )
@@ -891,7 +891,7 @@ namespace TalmeTix.OnTime.UserInterface
 				// Opens the default mail client through the mailto protocol, with the defect id in
 				// the subject line.
 				string mailLink = "mailto:" + user.Email +
-					"?subject=Regarding Defect Id #" + defect.DefectId;
+					"?subject=Regarding Defect Id %23" + defect.DefectId;
 
 				UIUtils.Open( mailLink);
 

@@ -89,15 +89,13 @@ namespace TalmeTix.OnTime.UserInterface
 				{
 					try
 					{
-						FileStream fileStream = new FileStream(saveFileDialog.FileName, FileMode.Create);
-						
-						// FileData is written whole in a single call from offset 0, so the saved
-						// file has the same length as the stored data.
-						fileStream.Write((byte[])currentAttachment.FileData, 0, currentAttachment.FileData.Length);
-						
-						// The stream is closed only on the success path; an exception from Write
-						// goes to the catch below without reaching this line.
-						fileStream.Close();
+						// The stream is closed whether Write succeeds or throws.
+						using (FileStream fileStream = new FileStream(saveFileDialog.FileName, FileMode.Create))
+						{
+							// FileData is written whole in a single call from offset 0, so the saved
+							// file has the same length as the stored data.
+							fileStream.Write((byte[])currentAttachment.FileData, 0, currentAttachment.FileData.Length);
+						}
 
 						MessageBox.Show("File saved successfully", "Save Success!");
 					}
@@ -366,9 +364,9 @@ namespace TalmeTix.OnTime.UserInterface
 
 				// Create 'mailto' string
 				email = "mailto:" + userToEmail.Email;
-				// The subject is appended to the mailto URI without escaping; Process.Start hands
-				// it to the default mail handler.
-				email += "?subject=Regarding Feature Id #" + feature.FeatureId.ToString();
+				// The '#' in the subject is escaped so that the mail handler does not take the id
+				// for a fragment.
+				email += "?subject=Regarding Feature Id %23" + feature.FeatureId.ToString();
 
 				// E-mail that user
 				UIUtils.Open(email);

@@ -564,6 +564,7 @@ namespace TalmeTix.OnTime.UserInterface
 			theForm.FilterIdForEdit = ((FilterTag)listView.SelectedItems[0].Tag).FilterId;
 			theForm.FilterType = (FilterTypes)mainTabControl.SelectedIndex;
 			theForm.ShowDialog();
+			theForm.Dispose();
 			// The lists are reloaded whatever the dialog returned.
 			RefreshFiltersListView();
 		}
@@ -576,6 +577,7 @@ namespace TalmeTix.OnTime.UserInterface
 			theForm.FilterIdForEdit = 0;
 			theForm.FilterType = (FilterTypes)mainTabControl.SelectedIndex;
 			theForm.ShowDialog();
+			theForm.Dispose();
 			RefreshFiltersListView();
 		}
 		#endregion

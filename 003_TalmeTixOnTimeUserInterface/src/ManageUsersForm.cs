@@ -248,6 +248,8 @@ namespace TalmeTix.OnTime.UserInterface
 			Users users = new Users();
 
 			DataSet usersDataSet = users.GetAllDataSet();
+			// The login column shows WindowsId for Windows-authenticated users, so it sorts on this.
+			usersDataSet.Tables[0].Columns.Add("ShownLogin", typeof(string), "IIF(UseWindowsAuth, WindowsId, LoginId)");
 
 			this.usersListView.Items.Clear();
 
@@ -395,7 +397,7 @@ namespace TalmeTix.OnTime.UserInterface
 					this.usersSortString = "[EMail]";
 					break;
 				case 3:
-					this.usersSortString = "[LoginId]";
+					this.usersSortString = "[ShownLogin]";
 					break;
 				case 4:
 					this.usersSortString = "[UseWindowsAuth]";

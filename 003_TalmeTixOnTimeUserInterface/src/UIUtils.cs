@@ -34,10 +34,12 @@ namespace TalmeTix.OnTime.UserInterface
 
 			if (tbd.ShowDialog() == DialogResult.OK) {
 				returnText = tbd.ReturnValue;
+				tbd.Dispose();
 				return DialogResult.OK;
 			}
 			else {
 				returnText = defaultText;
+				tbd.Dispose();
 				return DialogResult.Cancel;
 			}
 		}
@@ -138,6 +140,8 @@ namespace TalmeTix.OnTime.UserInterface
 				// alone.
 				if (attachment.StoreInDB && File.Exists(attachmentPath))
 				{
+					// The copy was made read-only above, which Delete refuses.
+					File.SetAttributes(attachmentPath, FileAttributes.Normal);
 					File.Delete(attachmentPath);
 				}
 			}
