@@ -227,8 +227,8 @@ namespace TalmeTix.WinControls
         case "RightJustify": richTextBox.SelectionAlignment = HorizontalAlignment.Right; break;
 
 
-        // Bullets follow the button's own Pushed state. UpdateToolbar never resets this button, so
-        // it does not reflect bullets in a new selection.
+        // Bullets follow the button's Pushed state, which the click has just flipped from the
+        // selection's own state (UpdateToolbar).
         case "BulletList": richTextBox.SelectionBullet = bulletListToolBarButton.Pushed; break;
         // Each step moves the indent by 30 pixels; for example, two increases from 0 give 60.
         case "DecreaseIndent": richTextBox.SelectionIndent -= 30; break;
@@ -254,6 +254,7 @@ namespace TalmeTix.WinControls
       leftJustifyToolBarButton.Pushed = richTextBox.SelectionAlignment == HorizontalAlignment.Left;
       centerJustifyToolBarButton.Pushed = richTextBox.SelectionAlignment == HorizontalAlignment.Center;
       rightJustifyToolBarButton.Pushed = richTextBox.SelectionAlignment == HorizontalAlignment.Right;
+      bulletListToolBarButton.Pushed = richTextBox.SelectionBullet;
     }
 
     
@@ -320,6 +321,7 @@ namespace TalmeTix.WinControls
 
       // make same as font
       richTextBox.SelectionFont = new Font(fnt, fnt.Style);
+      fnt.Dispose();
     }
 
     /// <summary>
