@@ -175,7 +175,7 @@ namespace TalmeTix.OnTime.DataLayer
 			Features features = new Features();
 			Feature existingFeature = features.GetByFeatureId(featureId);
 			// A feature that is already gone leaves nothing to delete or notify.
-			if (existingFeature == null)
+			if(existingFeature == null)
 				return;
 			existingFeature.DeleteAllAttachments();
 
