@@ -12,4 +12,4 @@ mono stubs/WebServices/bin/Debug/net48/WebServicesStandIn.exe --port 8080 --data
 /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:8025 -c aiosmtpd.handlers.Mailbox data/mail &
 trap 'kill $(jobs -p) 2>/dev/null' EXIT
 sleep 2
-MONO_IOMAP=all mono 003_TalmeTixOnTimeUserInterface/bin/Debug/net48/OnTime.exe
+MONO_IOMAP=all mono TalmeTixOnTimeUserInterface/bin/Debug/net48/OnTime.exe
