@@ -780,11 +780,11 @@ namespace TalmeTix.OnTime.UserInterface {
                             // These operator strings must match the ones looked up in
                             // saveButton_Click ("within" and "within last"). Any other operator
                             // falls to the plain date comparison.
-                            case "within":
+                            case Operators.IsWithin:
                                 dateIsWithinRadioButton.Checked = true;
                                 dateIsWithinComboBox.SelectedValue = _condition.FilterValue1;
                                 break;
-                            case "within last":
+                            case Operators.IsWithinLast:
                                 dateIsWithinLastRadioButton.Checked = true;
                                 dateIsWithinLastTextBox.Text = _condition.FilterValue1;
                                 dateIsWithinLastComboBox.SelectedValue = _condition.FilterValue2;
@@ -896,7 +896,7 @@ namespace TalmeTix.OnTime.UserInterface {
             ds = filterOperators.GetByColumnType(ColumnTypes.StringColumn);
             UIUtils.FillListFromDataSetResource(textOperatorsComboBox, ds.Tables[0], "ResourceName", "FilterOperatorId", "");
 
-            // The List operator set serves both List and ListWithId columns.
+            // The List operator set serves both List and User columns.
             ds = filterOperators.GetByColumnType(ColumnTypes.ListColumn);
             UIUtils.FillListFromDataSetResource(listOperatorsComboBox, ds.Tables[0], "ResourceName", "FilterOperatorId", "");
         }
@@ -912,7 +912,7 @@ namespace TalmeTix.OnTime.UserInterface {
             FilterOperators filterOperators = new FilterOperators();
             FilterOperator filterOperator = filterOperators.GetByFilterOperatorId((int) dateOperatorsComboBox.SelectedValue);
             // Only "between" uses a second value, so the second input is enabled just for it.
-            bool isBetween = filterOperator.Operator == "between";
+            bool isBetween = filterOperator.Operator == Operators.Between;
             dateAndLabel.Enabled = isBetween;
             dateValue2DateTimePicker.Enabled = isBetween;
         }
@@ -920,7 +920,7 @@ namespace TalmeTix.OnTime.UserInterface {
         private void numericOperatorsComboBox_SelectedIndexChanged(object sender, System.EventArgs e) {
             FilterOperators filterOperators = new FilterOperators();
             FilterOperator filterOperator = filterOperators.GetByFilterOperatorId((int) numericOperatorsComboBox.SelectedValue);
-            bool isBetween = filterOperator.Operator == "between";
+            bool isBetween = filterOperator.Operator == Operators.Between;
             numericAndLabel.Enabled = isBetween;
             numericValue2TextBox.Enabled = isBetween;
         }
@@ -983,7 +983,7 @@ namespace TalmeTix.OnTime.UserInterface {
 
                     if (dateIsWithinRadioButton.Checked) {
                         // Date "IsWithin" comparison
-                        filterOperator = filterOperators.GetByOperator("within", ColumnTypes.DateColumn);
+                        filterOperator = filterOperators.GetByOperator(Operators.IsWithin, ColumnTypes.DateColumn);
                         _condition.FilterOperatorId = filterOperator.FilterOperatorId;
                         _condition.FilterValue1 = dateIsWithinComboBox.SelectedValue.ToString();
 
@@ -1000,7 +1000,7 @@ namespace TalmeTix.OnTime.UserInterface {
                             MessageBox.Show("Invalid number used in date condition.", "Error", MessageBoxButtons.OK);
                             return;
                         }
-                        filterOperator = filterOperators.GetByOperator("within last", ColumnTypes.DateColumn);
+                        filterOperator = filterOperators.GetByOperator(Operators.IsWithinLast, ColumnTypes.DateColumn);
                         _condition.FilterOperatorId = filterOperator.FilterOperatorId;
                         _condition.FilterValue1 = dateIsWithinLastTextBox.Text;
                         _condition.FilterValue2 = dateIsWithinLastComboBox.SelectedValue.ToString();

@@ -697,7 +697,7 @@ namespace TalmeTix.OnTime.UserInterface
 		}
 		private void RefreshDefectAttachmentButtons ()
 		{
-			// Without Modify_Defect, attachments can still be opened and saved, but not added or
+			// Without the DefectEdit permission, attachments can still be opened and saved, but not added or
 			// removed.
 			if ( currentUser.Permissions.HasPermission ( SecuredFeatureIds.DefectEdit ))
 			{

@@ -9,7 +9,7 @@ namespace TalmeTix.OnTime.UserInterface
 {
 	/// <summary>
 	/// Dialog listing saved defect and feature filters on two tabs. Edit and delete are offered
-	/// only for the creator of a filter or a holder of ManageFilters.
+	/// only for the creator of a filter or a holder of AdminManagePublicFilters.
 	/// </summary>
 	public class ManageFiltersForm : System.Windows.Forms.Form
 	{
@@ -499,7 +499,7 @@ namespace TalmeTix.OnTime.UserInterface
                 ManageFiltersForm.FilterTag SelectedFilterTag =
                     (FilterTag)defectFiltersListView.SelectedItems[0].Tag;
 
-                // Creator or ManageFilters permission. No selection or several selected items
+                // Creator or AdminManagePublicFilters permission. No selection or several selected items
                 // leave the buttons disabled.
                 if (currentUser.UserId == SelectedFilterTag.CreatedById
                     || currentUser.Permissions.HasPermission(SecuredFeatureIds.AdminManagePublicFilters))
