@@ -85,7 +85,7 @@ namespace TalmeTix.OnTime.Tests
 				Assert.Equal("Delete sub-projects first.", driver.MessageBoxes.Single().Split(new[] { ": " }, 2, System.StringSplitOptions.None)[1]);
 				window.SelectProject(sub);
 				driver = new FormDriver().Answer(DialogResult.Yes);
-				window.Drive(driver, () => window.Menu("mainMenuProjecDeleteMenuItem"));
+				window.Drive(driver, () => window.Menu("mainMenuProjectDeleteMenuItem"));
 				Assert.Null(MainWindow.FindNode(window.Field<TreeView>("projectsTreeView").Nodes, sub));
 				Assert.Null(defects.GetByDefectId(subDefect));
 				TreeView tree = window.Field<TreeView>("projectsTreeView");
@@ -93,7 +93,7 @@ namespace TalmeTix.OnTime.Tests
 				Assert.Contains(otherDefect, window.Ids("defectsListView"));
 				bool editOpened = false;
 				driver = new FormDriver().Then(() => { FormDriver.Find<AddEditProjectForm>().Close(); editOpened = true; });
-				window.Drive(driver, () => window.Menu("mainMenuProjecEditMenuItem"));
+				window.Drive(driver, () => window.Menu("mainMenuProjectEditMenuItem"));
 				Assert.False(editOpened);
 			}
 		}

@@ -50,11 +50,11 @@ namespace TalmeTix.OnTime.UserInterface
 
 		public virtual CrystalDecisions.CrystalReports.Engine.ReportDocument CreateReport()
 		{
-			ProjectSummaryReport scrollableReport = new ProjectSummaryReport();
+			ProjectSummaryReport report = new ProjectSummaryReport();
 			// Sharing this component's Site ties each freshly created report to the same host
 			// container.
-			scrollableReport.Site = this.Site;
-			return scrollableReport;
+			report.Site = this.Site;
+			return report;
 		}
 
 		public virtual string GetCustomizedCacheKey(RequestContext request)

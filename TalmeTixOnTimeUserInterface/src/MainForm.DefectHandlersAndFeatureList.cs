@@ -244,7 +244,7 @@ namespace TalmeTix.OnTime.UserInterface {
         }
         #endregion
 
-        #region Paginator
+        #region Reports
         private void mainMenuDefectReportDetailsMenuItem_Click(object sender, System.EventArgs e) {
             PreviewReport(AvailableReports.DefectDetails);
         }
@@ -508,12 +508,12 @@ namespace TalmeTix.OnTime.UserInterface {
         private void CloseSelectedFeature() {
             if (featuresListView.SelectedItems.Count == 1) {
                 if (currentUser.Permissions.HasPermission(SecuredFeatureIds.FeatureEdit)) {
-                    StatusTypes prj = new StatusTypes();
+                    StatusTypes statusTypes = new StatusTypes();
                     Features features = new Features();
                     Feature feature = features.GetByFeatureId((int)featuresListView.SelectedItems[0].Tag);
                     // Closing a feature sets the check-off status, 100 percent complete and the
                     // current time in one update.
-                    feature.StatusTypeId = prj.GetFeatureCheckOffStatusId();
+                    feature.StatusTypeId = statusTypes.GetFeatureCheckOffStatusId();
                     feature.PercentComplete = 100;
                     feature.CompletionDate = DateTime.Now;
                     features.UpdateFeature(feature);
@@ -729,7 +729,7 @@ namespace TalmeTix.OnTime.UserInterface {
         /// </summary>
         private void SetFeatureSearch() {
             if (featureSearchTextBox.Text != "") {
-                string wantedSearchExp = featureSearchStrings[featureSearchFieldComboBox.SelectedIndex][1];
+                string columnName = featureSearchStrings[featureSearchFieldComboBox.SelectedIndex][1];
                 int likeExpStart;
                 int likeExpEnd;
                 if (featureSearchFieldComboBox.SelectedIndex == 0) {
@@ -745,23 +745,23 @@ namespace TalmeTix.OnTime.UserInterface {
                 sb.Append("(");
 
                 for (int i = likeExpStart; i <= likeExpEnd; i++) {
-                    wantedSearchExp = featureSearchStrings[i][1];
+                    columnName = featureSearchStrings[i][1];
                     if (added) {
                         sb.Append(" or ");
                     }
                     // The id field gets an exact numeric match, and only when the text parses as
                     // an Int32. For text like "abc", it is left out of the expression.
-                    if (wantedSearchExp == "[FeatureId]") {
+                    if (columnName == "[FeatureId]") {
                         try {
                             Convert.ToInt32(featureSearchTextBox.Text);
-                            sb.Append(wantedSearchExp);
+                            sb.Append(columnName);
                             sb.Append(" = " + featureSearchTextBox.Text);
                             added = true;
                         }
                         catch { }
                     }
                     else {
-                        sb.Append(wantedSearchExp);
+                        sb.Append(columnName);
                         // Other fields match the text anywhere in the value. For "abc" this gives
                         // [Name] LIKE '%abc%'.
                         sb.Append(" LIKE '%" + EscapeLikeValue(featureSearchTextBox.Text) + "%'");

@@ -17,8 +17,8 @@ namespace TalmeTix.OnTime.UserInterface
 			this.mainMenu1 = new System.Windows.Forms.MainMenu();
 			this.menuItem1 = new System.Windows.Forms.MenuItem();
 			this.mainMenuProjectNewMenuItem = new System.Windows.Forms.MenuItem();
-			this.mainMenuProjecEditMenuItem = new System.Windows.Forms.MenuItem();
-			this.mainMenuProjecDeleteMenuItem = new System.Windows.Forms.MenuItem();
+			this.mainMenuProjectEditMenuItem = new System.Windows.Forms.MenuItem();
+			this.mainMenuProjectDeleteMenuItem = new System.Windows.Forms.MenuItem();
 			this.mainMenuProjectReportSummaryMenuItem = new System.Windows.Forms.MenuItem();
 			this.projectSummaryReportMenuItem = new System.Windows.Forms.MenuItem();
 			this.menuItem13 = new System.Windows.Forms.MenuItem();
@@ -307,8 +307,8 @@ namespace TalmeTix.OnTime.UserInterface
 			this.menuItem1.Index = 0;
 			this.menuItem1.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
 																					  this.mainMenuProjectNewMenuItem,
-																					  this.mainMenuProjecEditMenuItem,
-																					  this.mainMenuProjecDeleteMenuItem,
+																					  this.mainMenuProjectEditMenuItem,
+																					  this.mainMenuProjectDeleteMenuItem,
 																					  this.mainMenuProjectReportSummaryMenuItem,
 																					  this.menuItem13,
 																					  this.mainMenuProjectExitMenuItem});
@@ -321,17 +321,17 @@ namespace TalmeTix.OnTime.UserInterface
 			this.mainMenuProjectNewMenuItem.Text = "&New";
 			this.mainMenuProjectNewMenuItem.Click += new System.EventHandler(this.addProjectMenuItem_Click);
 			// 
-			// mainMenuProjecEditMenuItem
+			// mainMenuProjectEditMenuItem
 			// 
-			this.mainMenuProjecEditMenuItem.Index = 1;
-			this.mainMenuProjecEditMenuItem.Text = "&Edit";
-			this.mainMenuProjecEditMenuItem.Click += new System.EventHandler(this.editProjectMenuItem_Click);
+			this.mainMenuProjectEditMenuItem.Index = 1;
+			this.mainMenuProjectEditMenuItem.Text = "&Edit";
+			this.mainMenuProjectEditMenuItem.Click += new System.EventHandler(this.editProjectMenuItem_Click);
 			// 
-			// mainMenuProjecDeleteMenuItem
+			// mainMenuProjectDeleteMenuItem
 			// 
-			this.mainMenuProjecDeleteMenuItem.Index = 2;
-			this.mainMenuProjecDeleteMenuItem.Text = "&Delete";
-			this.mainMenuProjecDeleteMenuItem.Click += new System.EventHandler(this.deleteProjectMenuItem_Click);
+			this.mainMenuProjectDeleteMenuItem.Index = 2;
+			this.mainMenuProjectDeleteMenuItem.Text = "&Delete";
+			this.mainMenuProjectDeleteMenuItem.Click += new System.EventHandler(this.deleteProjectMenuItem_Click);
 			// 
 			// mainMenuProjectReportSummaryMenuItem
 			// 

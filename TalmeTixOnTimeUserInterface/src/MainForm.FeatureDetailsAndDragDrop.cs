@@ -94,7 +94,7 @@ namespace TalmeTix.OnTime.UserInterface
 						{
 							// FileData is written whole in a single call from offset 0, so the saved
 							// file has the same length as the stored data.
-							fileStream.Write((byte[])currentAttachment.FileData, 0, currentAttachment.FileData.Length);
+							fileStream.Write(currentAttachment.FileData, 0, currentAttachment.FileData.Length);
 						}
 
 						MessageBox.Show("File saved successfully", "Save Success!");
@@ -122,8 +122,8 @@ namespace TalmeTix.OnTime.UserInterface
 			// Otherwise, fill the attachments
 			else
 			{
-				Features feature = new Features();
-				Feature currentFeature = feature.GetByFeatureId((int)featuresListView.SelectedItems[0].Tag);
+				Features features = new Features();
+				Feature currentFeature = features.GetByFeatureId((int)featuresListView.SelectedItems[0].Tag);
 
 				featureAttachmentsTabPage.Enabled = true;
 
@@ -218,7 +218,7 @@ namespace TalmeTix.OnTime.UserInterface
 				DralelorMenuItem newMenuItem = new DralelorMenuItem(row["Name"].ToString(), new EventHandler(featureFiltersContextMenu_Click));
 				newMenuItem.Tag = row["FilterId"];
 
-				// Check if this is the currrent filter
+				// Check if this is the current filter
 				if ((int)row["FilterId"] == currentUser.Settings.FeatureFilterSettings.SelectedFilterId)
 				{
 					newMenuItem.Checked = true;
@@ -237,7 +237,7 @@ namespace TalmeTix.OnTime.UserInterface
 				DralelorMenuItem newMenuItem = new DralelorMenuItem(row["Name"].ToString(), new EventHandler(featureFiltersContextMenu_Click));
 				newMenuItem.Tag = row["FilterId"];
 
-				// Check if this is the currrent filter
+				// Check if this is the current filter
 				if ((int)row["FilterId"] == currentUser.Settings.FeatureFilterSettings.SelectedFilterId)
 				{
 					newMenuItem.Checked = true;
@@ -327,7 +327,7 @@ namespace TalmeTix.OnTime.UserInterface
 
 				Users users = new Users();
 				User userToEmail = new User();
-				string email;
+				string mailLink;
 
 				switch (contact)
 				{
@@ -363,13 +363,13 @@ namespace TalmeTix.OnTime.UserInterface
 				}
 
 				// Create 'mailto' string
-				email = "mailto:" + userToEmail.Email;
+				mailLink = "mailto:" + userToEmail.Email;
 				// The '#' in the subject is escaped so that the mail handler does not take the id
 				// for a fragment.
-				email += "?subject=Regarding Feature Id %23" + feature.FeatureId.ToString();
+				mailLink += "?subject=Regarding Feature Id %23" + feature.FeatureId.ToString();
 
 				// E-mail that user
-				UIUtils.Open(email);
+				UIUtils.Open(mailLink);
 			}
 
 		}

@@ -645,18 +645,18 @@ namespace TalmeTix.OnTime.UserInterface
 			{
 				editProjectToolBarButton.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.ProjectEdit);
 				editProjectMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.ProjectEdit);
-				mainMenuProjecEditMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.ProjectEdit);
+				mainMenuProjectEditMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.ProjectEdit);
 				if(projectsTreeView.SelectedNode.Nodes.Count == 0)
 				{
 					deleteProjectToolBarButton.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.ProjectDelete);
 					deleteProjectMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.ProjectDelete);
-					mainMenuProjecDeleteMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.ProjectDelete);
+					mainMenuProjectDeleteMenuItem.Enabled = currentUser.Permissions.HasPermission(SecuredFeatureIds.ProjectDelete);
 				}
 				else
 				{
 					deleteProjectToolBarButton.Enabled = false;
 					deleteProjectMenuItem.Enabled = false;
-					mainMenuProjecDeleteMenuItem.Enabled = false;
+					mainMenuProjectDeleteMenuItem.Enabled = false;
 				}
 			}
 			else
@@ -665,8 +665,8 @@ namespace TalmeTix.OnTime.UserInterface
 				deleteProjectToolBarButton.Enabled = false;
 				editProjectMenuItem.Enabled = false;
 				deleteProjectMenuItem.Enabled = false;
-				mainMenuProjecEditMenuItem.Enabled = false;
-				mainMenuProjecDeleteMenuItem.Enabled = false;
+				mainMenuProjectEditMenuItem.Enabled = false;
+				mainMenuProjectDeleteMenuItem.Enabled = false;
 			}
 		}
 
@@ -710,7 +710,7 @@ namespace TalmeTix.OnTime.UserInterface
 		}
 		private void MakeProjectAssignments()
 		{
-			//Show project assingment form
+			//Show project assignment form
 			ProjectAssignmentsForm projectAssignments = new ProjectAssignmentsForm();
 			projectAssignments.ShowDialog();
 		}

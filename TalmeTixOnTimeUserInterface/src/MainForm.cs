@@ -63,8 +63,8 @@ namespace TalmeTix.OnTime.UserInterface
 		private System.Windows.Forms.ToolBarButton refreshProjectsToolBarButton;
 		private System.Windows.Forms.MenuItem menuItem1;
 		private System.Windows.Forms.MenuItem menuItem5;
-		private System.Windows.Forms.MenuItem mainMenuProjecEditMenuItem;
-		private System.Windows.Forms.MenuItem mainMenuProjecDeleteMenuItem;
+		private System.Windows.Forms.MenuItem mainMenuProjectEditMenuItem;
+		private System.Windows.Forms.MenuItem mainMenuProjectDeleteMenuItem;
 		private System.Windows.Forms.MenuItem mainMenuDefectNewMenuItem;
 		private System.Windows.Forms.MenuItem mainMenuDefectEditMenuItem;
 		private System.Windows.Forms.MenuItem mainMenuDefectDeleteMenuItem;

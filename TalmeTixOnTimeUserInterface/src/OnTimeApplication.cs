@@ -83,8 +83,8 @@ namespace TalmeTix.OnTime.UserInterface
 			if (!onTimeDb.CanConnect())
 			{
 				// Error - must create database
-				ManageDatabaseForm dCreater = new ManageDatabaseForm();
-				if (dCreater.ShowDialog() == DialogResult.Cancel)
+				ManageDatabaseForm databaseForm = new ManageDatabaseForm();
+				if (databaseForm.ShowDialog() == DialogResult.Cancel)
 					return;
 
 				onTimeDb.ConnectionString = appSettings.ConString;
@@ -101,8 +101,8 @@ namespace TalmeTix.OnTime.UserInterface
 			// expected to update. Only Cancel exits.
 			while (!VerifyDatabaseAndUser(onTimeDb))
 			{
-				ManageDatabaseForm dCreater = new ManageDatabaseForm();
-				if (dCreater.ShowDialog() == DialogResult.Cancel)
+				ManageDatabaseForm databaseForm = new ManageDatabaseForm();
+				if (databaseForm.ShowDialog() == DialogResult.Cancel)
 					return;
 
 				onTimeDb.ConnectionString = appSettings.ConString;
@@ -152,7 +152,7 @@ namespace TalmeTix.OnTime.UserInterface
 					{
 						StringBuilder sb = new StringBuilder();
 						FeedbackForm ff = new FeedbackForm();
-						ff.FeedbackType = 1;
+						ff.FeedbackType = FeedbackType.DefectReport;
 						sb.Append("[PLEASE DESCRIBE WHAT YOU DID TO GET THIS ERROR]\r\n\r\n");
 						// grab the current assembly version
                         System.Reflection.Assembly exeAssembly = System.Reflection.Assembly.GetExecutingAssembly();
@@ -241,18 +241,18 @@ namespace TalmeTix.OnTime.UserInterface
 			{
 				Users users = new Users();
 
-				// Check if user can deafult login using Windows Authentication
+				// Check if user can default login using Windows Authentication
 				WindowsIdentity osWinId = WindowsIdentity.GetCurrent();
 				// Windows account names are lower-cased before lookup, so stored WindowsId values
 				// are matched in lower case.
-				User builtInUser = users.GetByWindowsId(osWinId.Name.ToLower());
+				User windowsUser = users.GetByWindowsId(osWinId.Name.ToLower());
 
 				// A Windows-auth match signs in silently only when the user is both flagged for
 				// Windows auth and active. Any other case falls back to the login dialog.
-				if (builtInUser != null && builtInUser.UseWindowsAuth && builtInUser.IsActive)
+				if (windowsUser != null && windowsUser.UseWindowsAuth && windowsUser.IsActive)
 				{
-					AppDomain.CurrentDomain.SetData("CurrentUser", builtInUser);
-					Thread.CurrentPrincipal = new GenericPrincipal(new GenericIdentity(builtInUser.UserId.ToString()), null);
+					AppDomain.CurrentDomain.SetData("CurrentUser", windowsUser);
+					Thread.CurrentPrincipal = new GenericPrincipal(new GenericIdentity(windowsUser.UserId.ToString()), null);
 					return true;
 				}
 				else
@@ -263,7 +263,7 @@ namespace TalmeTix.OnTime.UserInterface
 						// This relies on LoginForm having stored "CurrentUser" in the AppDomain
 						// before returning OK.
 						User currentUser = (User)AppDomain.CurrentDomain.GetData("CurrentUser");
-						//initiate new identity with current Associate ID
+						//initiate new identity with the current user id
 						Thread.CurrentPrincipal = new GenericPrincipal(new GenericIdentity(currentUser.UserId.ToString()), null);
 
 						return true;
@@ -320,7 +320,7 @@ namespace TalmeTix.OnTime.UserInterface
 
 			ProductInfo[] prodInfoArray = null;
 			// A null result means no update is offered, and the dialog is skipped.
-			prodInfoArray = appUpdater.GetNewVersionInfo("ontime", OnTimeConstants.CurrentWinProductVersion.ToString(), "", "us-eg");
+			prodInfoArray = appUpdater.GetNewVersionInfo("ontime", OnTimeConstants.CurrentWinProductVersion, "", "us-eg");
 
 			if (prodInfoArray != null)
 			{

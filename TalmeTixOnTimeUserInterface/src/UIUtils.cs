@@ -26,20 +26,20 @@ namespace TalmeTix.OnTime.UserInterface
 		public static DialogResult InputBox(string title, string header, string inputLabel, string defaultText, out string returnText)
 		{
 			// show the single input form
-			SingleInputForm tbd = new SingleInputForm();
-			tbd.Title = title;
-			tbd.HeaderLabel = header;
-			tbd.InputLabel = inputLabel;
-			tbd.DefaultText = defaultText;
+			SingleInputForm inputForm = new SingleInputForm();
+			inputForm.Title = title;
+			inputForm.HeaderLabel = header;
+			inputForm.InputLabel = inputLabel;
+			inputForm.DefaultText = defaultText;
 
-			if (tbd.ShowDialog() == DialogResult.OK) {
-				returnText = tbd.ReturnValue;
-				tbd.Dispose();
+			if (inputForm.ShowDialog() == DialogResult.OK) {
+				returnText = inputForm.ReturnValue;
+				inputForm.Dispose();
 				return DialogResult.OK;
 			}
 			else {
 				returnText = defaultText;
-				tbd.Dispose();
+				inputForm.Dispose();
 				return DialogResult.Cancel;
 			}
 		}
