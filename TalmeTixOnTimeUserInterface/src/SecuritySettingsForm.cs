@@ -226,7 +226,7 @@ namespace TalmeTix.OnTime.UserInterface
 			if (UIUtils.InputBox("Rename Security Role", "Enter the new name of the security role.", "Role name:", SelectedRole["RoleName"].ToString(), out roleName) == DialogResult.OK)
 			{
 				SecurityRole role = new SecurityRole();
-				role.SecuirtyRoleId = (int)SelectedRole["SecurityRoleId"];
+				role.SecurityRoleId = (int)SelectedRole["SecurityRoleId"];
 				role.RoleName = roleName;
 				new SecurityRoles().UpdateSecurityRole(role);
 				RefreshRoles();

@@ -47,8 +47,8 @@ namespace TalmeTix.OnTime.DataLayer
 			{
 				// Uses the settings placed in the AppDomain; if they are missing or of the wrong
 				// type, it falls back to the config file.
-				AppSettings ks=(AppSettings)System.AppDomain.CurrentDomain.GetData("AppSettings");
-				return ks.ConString;
+				AppSettings appSettings=(AppSettings)System.AppDomain.CurrentDomain.GetData("AppSettings");
+				return appSettings.ConString;
 			}
 			catch
 			{

@@ -3,7 +3,7 @@ using System;
 namespace TalmeTix.OnTime.DataLayer
 {
 	/// <summary>
-	/// Summary description for Features.
+	/// Summary description for Feature.
 	/// </summary>
 	public class Feature : IAttachable
 	{

@@ -76,8 +76,8 @@ namespace TalmeTix.OnTime.DataLayer
 		/// <summary>
 		/// adds a Feature to the database
 		/// </summary>
-		/// <param name="Feature">the Feature to add</param>
-		/// <returns>the Features's FeatureId</returns>
+		/// <param name="feature">the Feature to add</param>
+		/// <returns>the Feature's FeatureId</returns>
 		public int AddFeature(Feature feature)
 		{
             SqlParameter[] insertParameters = new SqlParameter[19];
@@ -113,7 +113,7 @@ namespace TalmeTix.OnTime.DataLayer
 		/// <summary>
 		/// Updates the Features to the database
 		/// </summary>
-		/// <param name="Feature" the Parameter to save></param>
+		/// <param name="feature">the Feature to save</param>
 		public void UpdateFeature(Feature feature)
 		{
 			UpdateFeature(feature, true);
@@ -122,7 +122,7 @@ namespace TalmeTix.OnTime.DataLayer
 		/// <summary>
 		/// Updates the Features to the database
 		/// </summary>
-		/// <param name="Feature" the Parameter to save></param>
+		/// <param name="feature">the Feature to save</param>
 		public void UpdateFeature(Feature feature, bool forceUpdate)
 		{
 			SqlParameter[] updateParameters = new SqlParameter[20];

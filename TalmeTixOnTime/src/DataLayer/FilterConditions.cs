@@ -86,7 +86,7 @@ namespace TalmeTix.OnTime.DataLayer
 					break;
 				case ColumnTypes.ListColumn:
 				case ColumnTypes.UserColumn:
-					sqlFilterString = filterableColumn.DatabaseField + " " + filterOperator.Operator + " (" + IntegerListSqlValue(this.FilterValue1).Replace(((int)-1).ToString(), System.Threading.Thread.CurrentPrincipal.Identity.Name) + ")";
+					sqlFilterString = filterableColumn.DatabaseField + " " + filterOperator.Operator + " (" + IntegerListSqlValue(this.FilterValue1).Replace(User.CurrentUserPlaceHolderId.ToString(), System.Threading.Thread.CurrentPrincipal.Identity.Name) + ")";
 					break;
 				case ColumnTypes.DateColumn:
 					switch(filterOperator.Operator)
@@ -207,7 +207,7 @@ namespace TalmeTix.OnTime.DataLayer
 
 			DataSet listItems = SqlHelper.ExecuteDataset(DataTools.GetConnectionString(), CommandType.StoredProcedure, listSelectSproc);
 			// if we're dealing with a UserColumn, add the "Current User" row
-			if(FilterItems.IndexOf(((int)-1).ToString())>=0)
+			if(FilterItems.IndexOf(User.CurrentUserPlaceHolderId.ToString())>=0)
 			{
 				items.Append(DataTools.GetResourceManager().GetString("currentUser"));
 			}
@@ -292,7 +292,7 @@ namespace TalmeTix.OnTime.DataLayer
 		/// <summary>
 		/// adds a FilterCondition to the database
 		/// </summary>
-		/// <param name="FilterCondition">the FilterCondition to add</param>
+		/// <param name="filterCondition">the FilterCondition to add</param>
 		/// <returns>the Parameter's FilterConditionId</returns>
 		public int AddFilterCondition(FilterCondition filterCondition)
 		{
@@ -317,7 +317,7 @@ namespace TalmeTix.OnTime.DataLayer
 		/// <summary>
 		/// Updates the FilterConditions to the database
 		/// </summary>
-		/// <param name="FilterCondition" the Parameter to save></param>
+		/// <param name="filterCondition">the FilterCondition to save</param>
 		public void UpdateFilterCondition(FilterCondition filterCondition)
 		{
 			SqlParameter[] updateParameters = new SqlParameter[10];

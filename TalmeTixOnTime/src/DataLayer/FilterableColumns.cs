@@ -28,7 +28,7 @@ namespace TalmeTix.OnTime.DataLayer
 			if(this.ColumnType == ColumnTypes.UserColumn)
 			{
 				DataRow currentUserRow = listItems.Tables[0].NewRow();
-				currentUserRow[ListValueColumn]		= -1;
+				currentUserRow[ListValueColumn]		= User.CurrentUserPlaceHolderId;
 				currentUserRow[ListDisplayColumn]	= DataTools.GetResourceManager().GetString("currentUser");
 				listItems.Tables[0].Rows.InsertAt(currentUserRow, 0);
 				listItems.Tables[0].DefaultView.Sort	= "Name";

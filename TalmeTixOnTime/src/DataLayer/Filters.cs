@@ -204,7 +204,7 @@ namespace TalmeTix.OnTime.DataLayer
 		/// <returns>The id of the new entry.</returns>
 		public int AddFilter(Filter filter)
 		{
-			// Set up up and initialize our sql parameters.
+			// Set up and initialize our sql parameters.
 			SqlParameter[] parms = new SqlParameter[5];
 
 			// The new id comes back through this output parameter, named from IdFieldName so it
@@ -230,7 +230,7 @@ namespace TalmeTix.OnTime.DataLayer
 		/// <param name="filter">The filter being saved.</param>
 		public void UpdateFilter(Filter filter)
 		{
-			// Set up up and initialize our sql parameters.
+			// Set up and initialize our sql parameters.
 			SqlParameter[] parms = new SqlParameter[5];
 
 			// UpdateFilter sends the same fields as AddFilter, but the id goes in as an input to

@@ -22,7 +22,7 @@ namespace TalmeTix.OnTime.DataLayer
 		/// </summary>
 		private class EmailNotifications
 		{
-			#region Private desclarations.
+			#region Private declarations.
 			/// <summary>
 			/// original null means a create; changed null means a delete; both set means a change.
 			/// An Attachment as original is a removal and as changed an addition.
@@ -588,11 +588,11 @@ namespace TalmeTix.OnTime.DataLayer
 		/// </summary>
 		public static void ProcessNotifications(object original, object changed)
 		{
-			// Create an instance of the EmailNotification class to sned the message
-			EmailNotifications EmailMessage = new EmailNotifications(original, changed);
+			// Create an instance of the EmailNotifications class to send the message
+			EmailNotifications emailNotifications = new EmailNotifications(original, changed);
 
 			// Create a thread to send the notification in
-			Thread thread = new Thread(new ThreadStart(EmailMessage.SendNotificationMessage));
+			Thread thread = new Thread(new ThreadStart(emailNotifications.SendNotificationMessage));
 
 			// Start the thread
 			thread.Start();

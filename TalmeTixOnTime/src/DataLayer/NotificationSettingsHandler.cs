@@ -6,7 +6,7 @@ using TalmeTix.Common.Data;
 namespace TalmeTix.OnTime.DataLayer
 {
 	/// <summary>
-	/// This class handles database interactions with the NotificationSettingss table.
+	/// This class handles database interactions with the NotificationSettings table.
 	/// </summary>
 	public class NotificationSettingsHandler: BaseDataClass
 	{

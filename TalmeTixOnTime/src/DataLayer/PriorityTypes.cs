@@ -80,11 +80,11 @@ namespace TalmeTix.OnTime.DataLayer
 		// Creates a PriorityType object out of the given datarow.
 		private PriorityType PriorityTypeFromDataRow(DataRow row)
 		{
-			PriorityType newRole = new PriorityType();
-			newRole.PriorityTypeId	= (int)row["PriorityTypeId"];
-			newRole.Name							= row["Name"].ToString();
-			newRole.DisplayOrder			= (int)row["DisplayOrder"];
-			return newRole;
+			PriorityType priorityType = new PriorityType();
+			priorityType.PriorityTypeId	= (int)row["PriorityTypeId"];
+			priorityType.Name							= row["Name"].ToString();
+			priorityType.DisplayOrder			= (int)row["DisplayOrder"];
+			return priorityType;
 		}
 	}
 }

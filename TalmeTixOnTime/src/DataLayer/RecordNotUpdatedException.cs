@@ -3,7 +3,7 @@ using System;
 namespace TalmeTix.OnTime.DataLayer
 {
 	/// <summary>
-	/// Summary description for RecordNotUpdated.
+	/// Summary description for RecordNotUpdatedException.
 	/// </summary>
 	public class RecordNotUpdatedException : System.ApplicationException
 	{

@@ -11,7 +11,7 @@ namespace TalmeTix.OnTime.DataLayer
 	/// </summary>
 	public class SecurityRole
 	{
-		public int			SecuirtyRoleId;
+		public int			SecurityRoleId;
 		public string		RoleName;
 		public bool			IsAdmin;
 		public SecurityRole()
@@ -19,7 +19,7 @@ namespace TalmeTix.OnTime.DataLayer
 	}
 	
 	/// <summary>
-	/// Summary description for SecuritySecurityRoles.
+	/// Summary description for SecurityRoles.
 	/// </summary>
 	public class SecurityRoles : BaseDataClass
 	{
@@ -49,7 +49,7 @@ namespace TalmeTix.OnTime.DataLayer
 			SecurityRole secRole = new SecurityRole();
 			secRole.IsAdmin					= (bool)dSet.Tables[0].Rows[0]["IsAdmin"];
 			secRole.RoleName				= dSet.Tables[0].Rows[0]["RoleName"].ToString();
-			secRole.SecuirtyRoleId	= (int)dSet.Tables[0].Rows[0]["SecurityRoleId"];
+			secRole.SecurityRoleId	= (int)dSet.Tables[0].Rows[0]["SecurityRoleId"];
 			return secRole;
 		}
 
@@ -76,7 +76,7 @@ namespace TalmeTix.OnTime.DataLayer
 		{
 			SqlParameter[] paramArray = 
 				{
-					new SqlParameter("@" + IdFieldName,	securityRole.SecuirtyRoleId),
+					new SqlParameter("@" + IdFieldName,	securityRole.SecurityRoleId),
 					new SqlParameter("@IsAdmin",					securityRole.IsAdmin),
 					new SqlParameter("@RoleName",					securityRole.RoleName)
 				};
@@ -205,8 +205,8 @@ namespace TalmeTix.OnTime.DataLayer
 			this.securityRoleId = securityRoleId;
 
 			// Check to see if this user has admin rights.
-			SecurityRoles secRole = new SecurityRoles();
-			SecurityRole role = secRole.GetBySecurityRoleId(securityRoleId);
+			SecurityRoles securityRoles = new SecurityRoles();
+			SecurityRole role = securityRoles.GetBySecurityRoleId(securityRoleId);
 			// Admin roles skip loading the feature list, so permissionsArray stays null for them
 			// and the instance HasPermission relies on isAdmin being checked first.
 			if ((role != null) && (role.IsAdmin)) 
@@ -229,12 +229,12 @@ namespace TalmeTix.OnTime.DataLayer
 				}
 			}
 
-			// Sort the array to allow quiker searches.
+			// Sort the array to allow quicker searches.
 			permissionsArray.Sort();
 		}
 
 		/// <summary>
-		/// This method returns whether a particualr role has permission to a particualr feature.
+		/// This method returns whether a particular role has permission to a particular feature.
 		/// </summary>
 		/// <param name="securityRoleId"></param>
 		/// <param name="securityFeatureId"></param>
@@ -243,8 +243,8 @@ namespace TalmeTix.OnTime.DataLayer
 		{
 			// Queries the database on every call, unlike the instance method that uses the cached
 			// list.
-			SecurityRoles secRole = new SecurityRoles();
-			SecurityRole role = secRole.GetBySecurityRoleId(securityRoleId);
+			SecurityRoles securityRoles = new SecurityRoles();
+			SecurityRole role = securityRoles.GetBySecurityRoleId(securityRoleId);
 			if ((role != null) && (role.IsAdmin)) 
 			{
 				return true;

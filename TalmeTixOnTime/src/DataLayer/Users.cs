@@ -148,7 +148,7 @@ namespace TalmeTix.OnTime.DataLayer
 			string settingsXml = (string)userRow["SettingsXml"];
 			if (settingsXml != "")
 			{
-				user.Settings = Settings.UserSettings.DeSerialize((string)userRow["SettingsXml"]);
+				user.Settings = Settings.UserSettings.DeSerialize(settingsXml);
 			}
 
 			if (user.Settings == null)

@@ -193,8 +193,8 @@ namespace TalmeTix.OnTime.Settings
 					ret.EncryptedConString=Security.EncryptString(ret.EncryptedConString);
 				}	
 				//doing this here seems redundant, but on the server settings (ie. file) the string may be a clear text
-				//if this is false then someone encrtyped the string on the server settings, otherwise it will
-				//decrypt had will be recoognized as clear text
+				//if this is false then someone encrypted the string on the server settings, otherwise it will
+				//decrypt and will be recognized as clear text
 			}
 			catch
 			{
