@@ -755,7 +755,7 @@ namespace TalmeTix.OnTime.UserInterface
 			// Add private filters first
 			foreach ( DataRow dr in filterDS.Tables[0].Select("Private = 1") )
 			{
-				DralelorMenuItem item = new DralelorMenuItem ( dr["Name"].ToString(), new System.EventHandler(this.defectFiltersContextMenu_Click));
+				DataMenuItem item = new DataMenuItem ( dr["Name"].ToString(), new System.EventHandler(this.defectFiltersContextMenu_Click));
 				item.Tag = dr["FilterId"];
 
 				// if this is the currently selected filter, check it
@@ -771,7 +771,7 @@ namespace TalmeTix.OnTime.UserInterface
 			defectFiltersContextMenu.MenuItems.Add ( new MenuItem ( "-" ) );
 			foreach ( DataRow dr in filterDS.Tables[0].Select("Private = 0") )
 			{
-				DralelorMenuItem item = new DralelorMenuItem ( dr["Name"].ToString(),
+				DataMenuItem item = new DataMenuItem ( dr["Name"].ToString(),
 					new System.EventHandler(this.defectFiltersContextMenu_Click));
 				item.Tag = dr["FilterId"];
 
@@ -798,7 +798,7 @@ namespace TalmeTix.OnTime.UserInterface
 
 		private void defectFiltersContextMenu_Click ( object sender, EventArgs e )
 		{
-			DralelorMenuItem item = (DralelorMenuItem) sender;
+			DataMenuItem item = (DataMenuItem) sender;
 
 			// clear the checked state of any other item
 			foreach ( MenuItem menuItem in defectFiltersContextMenu.MenuItems )

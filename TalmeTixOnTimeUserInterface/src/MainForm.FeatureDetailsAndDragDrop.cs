@@ -215,7 +215,7 @@ namespace TalmeTix.OnTime.UserInterface
 			// Create menu items
 			foreach (DataRow row in dataSet.Tables[0].Select("Private = 1"))
 			{
-				DralelorMenuItem newMenuItem = new DralelorMenuItem(row["Name"].ToString(), new EventHandler(featureFiltersContextMenu_Click));
+				DataMenuItem newMenuItem = new DataMenuItem(row["Name"].ToString(), new EventHandler(featureFiltersContextMenu_Click));
 				newMenuItem.Tag = row["FilterId"];
 
 				// Check if this is the current filter
@@ -234,7 +234,7 @@ namespace TalmeTix.OnTime.UserInterface
 			// Pull-out all public filter IDs
 			foreach (DataRow row in dataSet.Tables[0].Select("Private = 0"))
 			{
-				DralelorMenuItem newMenuItem = new DralelorMenuItem(row["Name"].ToString(), new EventHandler(featureFiltersContextMenu_Click));
+				DataMenuItem newMenuItem = new DataMenuItem(row["Name"].ToString(), new EventHandler(featureFiltersContextMenu_Click));
 				newMenuItem.Tag = row["FilterId"];
 
 				// Check if this is the current filter
@@ -266,7 +266,7 @@ namespace TalmeTix.OnTime.UserInterface
 
 		private void featureFiltersContextMenu_Click(object sender, System.EventArgs e)
 		{
-			DralelorMenuItem menuItem = (DralelorMenuItem)sender; 
+			DataMenuItem menuItem = (DataMenuItem)sender; 
 
 			// Mark none of the items as checked
 			foreach (MenuItem otherMenuItem in this.featureFiltersContextMenu.MenuItems)

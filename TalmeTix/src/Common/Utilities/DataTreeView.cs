@@ -148,22 +148,22 @@ namespace TalmeTix.Common.Utilities
 			{
 				return;
 			}
-			int currentNode = int.Parse( state.Substring( 0, state.IndexOf( ";" ) ) );
+			int selectedTag = int.Parse( state.Substring( 0, state.IndexOf( ";" ) ) );
 			state = state.Remove( 0, state.IndexOf( ";" ) + 1  );
-			System.Collections.Hashtable nodeNames = new System.Collections.Hashtable();
+			System.Collections.Hashtable expandedStates = new System.Collections.Hashtable();
 			foreach ( string node in state.Split( new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries ) )
 			{
 				string[] parts = node.Split( new char[] { '-' } );
-				int newIndex = int.Parse( parts[0] );
+				int tag = int.Parse( parts[0] );
 				bool expanded = bool.Parse( parts[1] );
-				nodeNames.Add( newIndex, expanded );
+				expandedStates.Add( tag, expanded );
 			}
 			foreach ( System.Windows.Forms.TreeNode node in this.Nodes )
 			{
-				int index = (int)node.Tag;
-				if ( nodeNames.Contains ( index ) )
+				int tag = (int)node.Tag;
+				if ( expandedStates.Contains ( tag ) )
 				{
-					bool expanded = (bool)nodeNames[index];
+					bool expanded = (bool)expandedStates[tag];
 					if ( expanded )
 					{
 						node.Expand();
@@ -174,7 +174,7 @@ namespace TalmeTix.Common.Utilities
 					}
 				}
 				// Only top-level nodes can be reselected.
-				if ( index == currentNode )
+				if ( tag == selectedTag )
 				{
 					this.SelectedNode = node;
 				}
